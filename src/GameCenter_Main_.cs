@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GameCenter_Main_ : MonoBehaviour
+{
+void Start () {
+
+}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Hide_Banner : MonoBehaviour
+{
+void Start () {
+Prime31.AdMobAndroid.hideBanner(true);
+}
+}

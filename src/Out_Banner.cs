@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Out_Banner : MonoBehaviour
+{
+void Start () {
+Prime31.AdMobAndroid.hideBanner(false);
+}
+}

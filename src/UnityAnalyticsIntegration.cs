@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UnityAnalyticsIntegration : MonoBehaviour
+{
+void Start () {
+	
+}
+}

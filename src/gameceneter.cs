@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class gameceneter : MonoBehaviour
+{
+void Start () {
+
+}
+
+void scoreboard ()
+	{
+
+	}
+}
