@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataPlatform;
 using UnityEngine.SceneManagement;
 
 public class Character_Script : MonoBehaviour {

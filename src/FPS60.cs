@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataPlatform;
 
 public class FPS60 : MonoBehaviour {
 

@@ -1189,6 +1189,7 @@ public class GameManager : MonoBehaviour
                 seconds = 0;
             }
 
+            defenceModeBossCount = killCount;
             // Fires on every positive multiple of 20. The flag is only ever set here and never
             // cleared, so it stays on once reached.
             if(defenceModeBossCount > 0 && defenceModeBossCount % 20 == 0)
@@ -1469,7 +1470,7 @@ public class GameManager : MonoBehaviour
     {
         // Only these weapon types refresh the ammo label and the ad button. Other types leave both
         // as they were.
-        if (gunHandler.wType == WEAPON_TYPE.HANDGUN || gunHandler.wType == WEAPON_TYPE.SECONDARY_WEAPON || gunHandler.wType == WEAPON_TYPE.MELEE_WEAPON) //생성된 탄창에서 서브건을 사용할 시 리로드는 하지 않아도 되고, 나머지 총들은 리로드가 필요해 구분해야 한다.
+        if (gunHandler.wType == WEAPON_TYPE.PRIMARY_WEAPON || gunHandler.wType == WEAPON_TYPE.SECONDARY_WEAPON || gunHandler.wType == WEAPON_TYPE.MELEE_WEAPON) //생성된 탄창에서 서브건을 사용할 시 리로드는 하지 않아도 되고, 나머지 총들은 리로드가 필요해 구분해야 한다.
         {
             if (gunHandler.GetCurrentWeapon().allBulletCount <= 0)
             {
@@ -1973,7 +1974,7 @@ public class GameManager : MonoBehaviour
     {
         // Pressing the button for the weapon already in hand does nothing, so the sound and
         // animation do not replay.
-        if (gunHandler.wType == WEAPON_TYPE.PISTOL)
+        if (gunHandler.wType == WEAPON_TYPE.PRIMARY_WEAPON)
         {
             return;
         }

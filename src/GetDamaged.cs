@@ -17,6 +17,7 @@ public class GetDamaged : MonoBehaviour
 			MonsterBullet mbullet = col.gameObject.GetComponent<MonsterBullet>();
 			Destroy(col.gameObject);
 
+			GameManager.Instance.damagePos = col.transform.position;
 			playerHealth.TakeDamage(mbullet.damage);
 		}
 	}

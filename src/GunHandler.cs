@@ -25,7 +25,7 @@ public class GunHandler : MonoBehaviour {
 
     void Start() {
 
-        // The loop index is the slot: 0 primary, 1 secondary, 2 melee. weaponList ends up in the
+        // The loop index is the slot: 0 primary, 1 secondary, 2 melee, 3 grenade. weaponList ends up in the
         // same order, and SwitchWeapon and the Select methods depend on it.
         for (int i = 0; i < weapon.GetSelectedWeapon().Length; i++) {
             switch (i) {
@@ -166,6 +166,10 @@ public class GunHandler : MonoBehaviour {
                         tmpWeapon = Instantiate(weapon.GetSelectedWeapon()[i], new Vector3(transform.position.x + first, transform.position.y - second, transform.position.z - third), transform.rotation) as GameObject;
                         weaponImages[i].spriteName = weapon.GetSelectedWeapon()[i].gameObject.name;
                     }
+                    break;
+                case 3: // 수류탄
+                    tmpWeapon = Instantiate(weapon.GetSelectedWeapon()[i], transform.position, transform.rotation) as GameObject;
+                    weaponImages[i].spriteName = weapon.GetSelectedWeapon()[i].gameObject.name;
                     break;
             }
             // Assigning the parent keeps the world position computed above, so the offset stays

@@ -783,6 +783,7 @@ void CheckTarget()
 											}
 											else
 											{
+												GameManager.Instance.damagePos = transform.position;
 												playerHealth.TakeDamage(attackDamage);
 											}
 										}
@@ -796,6 +797,7 @@ void CheckTarget()
 										}
 										else
 										{
+											GameManager.Instance.damagePos = transform.position;
 											playerHealth.TakeDamage(attackDamage);
 										}
 									}

@@ -90,7 +90,8 @@ public class MonsterExplode : MonoBehaviour {
                 other.GetComponent<Rigidbody>().AddExplosionForce(hitPoints * 30, explosionTransform.position, explosionRadius, hitPoints * 10);
                 // The force scales with distance, but the damage sent is always the flat
                 // explosionDamage.
-                playerHealth.SendMessage("TakeDamage", explosionDamage, SendMessageOptions.DontRequireReceiver);
+                GameManager.Instance.damagePos = explosionTransform.position;
+                playerHealth.SendMessage("TakeDamage", (int)explosionDamage, SendMessageOptions.DontRequireReceiver);
                 yield return new WaitForSeconds(2);
                 Destroy(gameObject);
             }

@@ -68,7 +68,11 @@ public class PlayerPrefsPro2
 
   public static void DeleteKey(string key)
   {
-    PlayerPrefs.DeleteKey(key);
+    MD5 md5 = MD5.Create();
+    byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(key));
+    string hashed_key = Encoding.UTF8.GetString(hash);
+
+    PlayerPrefs.DeleteKey(hashed_key);
   }
 
   public static void DeleteAll()

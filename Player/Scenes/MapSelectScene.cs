@@ -1,0 +1,10 @@
+using UnityEngine;
+using static Build;
+
+public static class MapSelectScene
+{
+    public static void Build()
+    {
+    }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using static Build;
+
+public static class TutorialScene
+{
+    public static void Build()
+    {
+    }
+
+}

@@ -1,0 +1,7 @@
+public enum NPC_STATE
+{
+    IDLE,
+    MOVE,
+    ATTACK,
+    DIE
+}
