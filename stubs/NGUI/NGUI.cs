@@ -89,8 +89,26 @@ public class UICamera : MonoBehaviour
     public static bool IsHighlighted(GameObject go) { return hoveredObject == go; }
 }
 
+/// <summary>A method to call by name on a behaviour, as the inspector wires NGUI's events.</summary>
+[System.Serializable]
+public class EventDelegate
+{
+    public MonoBehaviour target;
+    public string methodName;
+
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        this.target = target;
+        this.methodName = methodName;
+    }
+
+    public void Execute() { target.SendMessage(methodName, SendMessageOptions.DontRequireReceiver); }
+}
+
 public class UITweener : MonoBehaviour
 {
+    /// <summary>Called when the tween reaches its end.</summary>
+    public List<EventDelegate> onFinished = new List<EventDelegate>();
     public float duration = 1f;
     public float delay;
     public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
@@ -116,7 +134,9 @@ public class UITweener : MonoBehaviour
         if (elapsed < delay) return;
         float f = tweenFactor;
         Apply(animationCurve.Evaluate(f));
-        if (f >= 1f) enabled = false;
+        if (f < 1f) return;
+        enabled = false;
+        foreach (EventDelegate d in onFinished.ToList()) d.Execute();
     }
 }
 

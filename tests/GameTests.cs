@@ -1,0 +1,280 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The Game scene: the player's controls, weapons, zombies, mission, death and results.</summary>
+public class GameTests
+{
+    /// <summary>Starts the Player and opens the stage with the tutorial done.</summary>
+    public static Play ToGame(int stage, int difficulty)
+    {
+        Play p = new Play();
+        PlayerPrefs.SetInt("Tutorial", 1);
+        PlayerPrefs.SetInt("S_STAGE", stage);
+        PlayerPrefs.SetInt("Difficulty", difficulty);
+        p.Run("frames 2");
+        Engine.LoadScene("Game");
+        return p;
+    }
+
+    /// <summary>Leaves only the named zombies in the stage.</summary>
+    public static void Only(params string[] names)
+    {
+        foreach (Monster m in Object.FindObjectsOfType<Monster>())
+            if (!names.Contains(m.name)) Object.Destroy(m.gameObject);
+    }
+
+    public static string Text(string label) { return Play.Get<UILabel>(label).text; }
+
+    static GameManager Manager { get { return GameManager.Instance; } }
+
+    [Fact]
+    public void ShootingSpendsBulletsAndKillsTheZombieAhead()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1");
+            p.Run("wait 4.2");
+            Assert.Equal("20/100", Text("BulletLabel"));
+            p.Run("press Button_Shoot", "frames 20", "release Button_Shoot", "frames 1");
+            Assert.Equal("18/100", Text("BulletLabel"));
+            Assert.Equal(50, Play.Get<Monster>("Zombie_Melee1").currentHealth);
+
+            p.Run("press Button_Shoot", "frames 40", "release Button_Shoot", "frames 1");
+            Assert.Equal("1/5", Text("ScoreLabel"));
+            Assert.Equal("10", Text("CoinLabel"));
+        }
+    }
+
+    [Fact]
+    public void ReloadFillsTheMagazineFromTheReserve()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only();
+            p.Run("wait 4.2", "press Button_Shoot", "frames 40", "release Button_Shoot", "frames 1");
+            Assert.Equal("17/100", Text("BulletLabel"));
+            p.Run("press Button_Reload", "frames 2");
+            Assert.Equal("17/100", Text("BulletLabel"));
+            p.Run("release Button_Reload", "frames 2");
+            Assert.Equal("20/97", Text("BulletLabel"));
+        }
+    }
+
+    [Fact]
+    public void AnEmptyMagazineReloadsAndAnEmptyReserveLeavesItEmpty()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only();
+            p.Run("wait 4.2");
+            Gun gun = Manager.gunHandler.GetCurrentWeapon();
+            gun.bulletCount = 1;
+            gun.allBulletCount = 5;
+            p.Run("press Button_Shoot", "frames 1", "release Button_Shoot", "frames 1");
+            Assert.Equal("5/0", Text("BulletLabel"));
+            gun.bulletCount = 0;
+            p.Run("press Button_Shoot", "frames 20", "release Button_Shoot", "frames 1");
+            Assert.Equal("0/0", Text("BulletLabel"));
+        }
+    }
+
+    [Fact]
+    public void TheGrenadeKillsAZombieNearWhereItLandsAndTheGunComesBack()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1", "Zombie_Range2");
+            p.Run("press Button_Grenade", "frames 1", "release Button_Grenade", "frames 2");
+            Assert.Equal(WEAPON_TYPE.BOMB_WEAPON, Manager.gunHandler.wType);
+            p.Run("wait 1.1");
+            Assert.Equal(1, Manager.killCount);
+            Assert.True(Play.Get<Monster>("Zombie_Range2").currentHealth == 100);
+            Assert.Equal(WEAPON_TYPE.PRIMARY_WEAPON, Manager.gunHandler.wType);
+            Assert.Equal(4, Manager.gunHandler.weaponList[3].GetComponent<Gun>().bulletCount);
+        }
+    }
+
+    [Fact]
+    public void AHeadHitTakesTwiceABodyHit()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1");
+            Monster zombie = Play.Get<Monster>("Zombie_Melee1");
+            p.Run("frames 2", "press Button_Shoot", "frames 1", "release Button_Shoot", "frames 1");
+            int body = 100 - zombie.currentHealth;
+            zombie.transform.position += new Vector3(0, -0.7f, 0);
+            p.Run("frames 30", "press Button_Shoot", "frames 1", "release Button_Shoot", "frames 1");
+            int head = 100 - body - zombie.currentHealth;
+            Assert.Equal(25, body);
+            Assert.Equal(2 * body, head);
+        }
+    }
+
+    [Fact]
+    public void TheStickWalksTheSwipeTurnsAndJumpIsOnlyFromTheGround()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only();
+            p.Run("wait 4.2", "touch 1 300 200", "frames 1", "touch 1 300 320", "frames 30", "lift 1", "frames 30");
+            Transform player = Manager.fptController.transform;
+            Assert.InRange(player.position.z, 1.5f, 4f);
+            Assert.InRange(player.position.x, -0.1f, 0.1f);
+
+            p.Run("touch 2 900 300", "frames 1", "touch 2 1000 250", "frames 1", "lift 2", "frames 1");
+            Assert.InRange(player.eulerAngles.y, 5f, 20f);
+            Assert.InRange(Manager.fptController.playerCamera.transform.localEulerAngles.x, 1f, 10f);
+
+            // A jump lasts about 36 frames; one asked for in the air does not lengthen it.
+            p.Run("press Button_Jump", "frames 10");
+            Assert.True(player.position.y > 0.5f);
+            Manager.fptController.Jump();
+            p.Run("release Button_Jump", "frames 28");
+            Assert.Equal(0f, player.position.y);
+        }
+    }
+
+    [Fact]
+    public void SetupShowsTheMissionAppliesTheSettingsAndStartsPlayAfterTheMessage()
+    {
+        using (Play p = new Play())
+        {
+            PlayerPrefs.SetInt("Tutorial", 1);
+            PlayerPrefs.SetInt("S_STAGE", 1);
+            PlayerPrefs.SetInt("Difficulty", 1);
+            PlayerPrefs.SetInt("bgmoff", 1);
+            PlayerPrefs.SetInt("Shadow", 1);
+            PlayerPrefs.SetFloat("SENSITIVITY", 3);
+            p.Run("frames 2");
+            Engine.LoadScene("Game");
+            Assert.Equal("Kill 10 Zombies And Survive!", Text("MissionLabel"));
+            Assert.True(Manager.mainBgm.mute);
+            Assert.True(GameObject.Find("ShadowLight") != null);
+            Assert.Equal(0.6f, Manager.sensitivitySlider.value, 3);
+
+            p.Run("wait 3.9");
+            Assert.Equal("0/10", Text("ScoreLabel"));
+            Assert.Equal(GAME_STATE.READY, Manager.state);
+            p.Run("wait 0.2");
+            Assert.Equal(GAME_STATE.PLAY, Manager.state);
+            Assert.True(Manager.fptController.enabled);
+
+            p.Run("send GameManager AutoFire");
+            Assert.Equal("Auto_On1", Play.Get<UISprite>("Auto_Background").spriteName);
+            Assert.Null(GameObject.Find("Button_Shoot"));
+            Assert.Equal(1, PlayerPrefs.GetInt("autoFire"));
+        }
+    }
+
+    [Fact]
+    public void WeaponsComeFromTheSaveAndChangeAfterHalfASecond()
+    {
+        using (Play p = new Play())
+        {
+            PlayerPrefs.SetInt("Tutorial", 1);
+            p.Run("frames 2");
+            Play.Save.Weapon_Inven = new[] { 2, 1, 3, 0 };
+            Play.Save.W1_Lv[2] = 4;
+            Play.Save.W2_Lv[1] = 2;
+            Engine.LoadScene("Game");
+            Data_Get_Ingame data = Play.Get<Data_Get_Ingame>("WeaponData");
+            Assert.Equal(DataBaseScript.instance.DataGet_W1(2, 4), data.Weapon1_GetData);
+            Assert.Equal(DataBaseScript.instance.DataGet_W2(1, 2), data.Weapon2_GetData);
+            Assert.Equal(DataBaseScript.instance.DataGet_W3(3, 0), data.Weapon3_GetData);
+            Assert.Equal(DataBaseScript.instance.DataGet_W4(0, 0), data.Weapon4_GetData);
+
+            p.Run("wait 4.2");
+            Assert.Equal(new[] { "W1_2(Clone)", "W2_1(Clone)", "W3_3(Clone)", "W4_0(Clone)" }, Manager.gunHandler.weaponList.Select(w => w.name));
+            Gun primary = Manager.gunHandler.GetCurrentWeapon();
+            Assert.Equal((int)data.Weapon1_GetData[0], primary.damagePerShot);
+            Assert.Equal(primary.clipCount + "/" + primary.clipCount * 5, Text("BulletLabel"));
+
+            p.Run("send GameManager SecondWeapon", "wait 0.4");
+            Assert.Equal(WEAPON_TYPE.PRIMARY_WEAPON, Manager.gunHandler.wType);
+            p.Run("wait 0.2");
+            Assert.Equal(WEAPON_TYPE.SECONDARY_WEAPON, Manager.gunHandler.wType);
+            Gun second = Manager.gunHandler.GetCurrentWeapon();
+            Assert.Equal((int)data.Weapon2_GetData[0], second.damagePerShot);
+            Assert.Equal(second.bulletCount + "/" + second.allBulletCount, Text("BulletLabel"));
+
+            int changes = Manager.playerAnim.triggers.Count;
+            p.Run("send GameManager SecondWeapon", "send GameManager ThirdWeapon", "wait 0.6");
+            Assert.Equal(changes + 1, Manager.playerAnim.triggers.Count);
+            Assert.Equal("W3_3(Clone)", Manager.gunHandler.currentWeapon.name);
+            Assert.Equal("0/0", Text("BulletLabel"));
+        }
+    }
+
+    [Fact]
+    public void TestModeGunsTakeTheFixedStats()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            p.Run("set GameManager GameManager.testMode true", "wait 4.2");
+            Assert.Equal("30/90", Text("BulletLabel"));
+        }
+    }
+
+    [Fact]
+    public void ZombiesWaitWalkAndStrikeWhileRangedOnesShoot()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1", "Zombie_Range1");
+            Transform melee = Play.Get<Monster>("Zombie_Melee1").transform;
+            GameObject range = Play.Get<Monster>("Zombie_Range1").gameObject;
+            range.SetActive(false);
+            p.Run("wait 1.5");
+            Assert.Equal(12f, melee.position.z);
+            p.Run("wait 5");
+            Assert.InRange(melee.position.z, 2f, 3f);
+            Assert.True(Manager.playerHealth.currentHealth < 100);
+            Assert.Equal(melee.position, Manager.damagePos);
+
+            Only("Zombie_Range1");
+            range.SetActive(true);
+            float health = Manager.playerHealth.currentHealth;
+            Monster ranged = Play.Get<Monster>("Zombie_Range1");
+            p.Run("wait 6");
+            Assert.True(Manager.playerHealth.currentHealth < health);
+            Assert.True(Vector3.Distance(ranged.transform.position, Vector3.zero) > 4f);
+            // The hurt comes from where the bullet met the player.
+            Assert.True(Vector3.Distance(Manager.damagePos, new Vector3(0, 1.25f, 0)) < 1.5f);
+        }
+    }
+
+    [Fact]
+    public void TheBombZombieExplodesOnce()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Bomb1");
+            p.Run("wait 18");
+            Assert.Null(GameObject.Find("Zombie_Bomb1"));
+            Assert.Equal(98f, Manager.playerHealth.currentHealth);
+        }
+    }
+
+    [Fact]
+    public void HealthScalesWithDifficultyAndAHeadShotKillShowsItsEffect()
+    {
+        using (Play p = ToGame(0, 2))
+        {
+            Only("Zombie_Melee1");
+            Monster zombie = Play.Get<Monster>("Zombie_Melee1");
+            p.Run("frames 1");
+            Assert.Equal(400, zombie.currentHealth);
+
+            zombie.currentHealth = 40;
+            zombie.transform.position += new Vector3(0, -0.7f, 0);
+            p.Run("press Button_Shoot", "frames 1", "release Button_Shoot", "frames 1");
+            Assert.Equal(1, Manager.killCount);
+            Assert.Equal("1/15", Text("ScoreLabel"));
+            Assert.NotNull(GameObject.Find("HeadShot(Clone)"));
+            Assert.Contains("death", zombie.anim.triggers);
+        }
+    }
+}
+
