@@ -276,5 +276,154 @@ public class GameTests
             Assert.Contains("death", zombie.anim.triggers);
         }
     }
+
+    static Monster Boss() { return Object.FindObjectsOfType<Monster>().SingleOrDefault(m => m.monsterType == MonsterTYPE.BOSS); }
+
+    static void KillWithGrenade(Monster m) { m.transform.Find("Body").gameObject.SendMessage("OnGrenadeHit", 10000); }
+
+    [Fact]
+    public void TheKillTargetBringsTheBossWhoseKillClearsTheMission()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1");
+            p.Run("wait 4.2");
+            Manager.killCount = 4;
+            p.Run("press Button_Shoot", "frames 50", "release Button_Shoot", "frames 2");
+            Assert.True(Manager.bossAlertLabel.activeSelf);
+            Assert.Contains(Manager.bossAlertSound, Manager.GetComponent<AudioSource>().played);
+            Assert.NotNull(Boss());
+            Assert.Equal(new[] { "m1", "m15" }, Manager.blocks);
+
+            KillWithGrenade(Boss());
+            p.Run("frames 2");
+            Assert.Equal(GAME_STATE.MISSIONCLEAR, Manager.state);
+            DataManagers.GameData saved = PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData");
+            Assert.True(saved.easy[0]);
+            Assert.Equal(1, saved.StageClear[1]);
+            Assert.NotNull(GameObject.Find("MissionClear"));
+
+            p.Run("wait 4.1");
+            Assert.NotNull(GameObject.Find("ResultPanel"));
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal("6", Text("MonsterCount"));
+            Assert.Equal("110", Text("GoldCount"));
+            Assert.Equal("500", Text("RewardGold"));
+            Assert.Equal("1", Text("M2Label"));
+            Assert.Equal("m1", Play.Get<UISprite>("M2Block").spriteName);
+            Assert.Equal(1, Play.Save.MAT_Have[15]);
+
+            int gold = Play.Save.GOLD;
+            Assert.Contains("scene Loading_tomapselect", p.Run("send GameManager GameOverQuit"));
+            saved = PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData");
+            Assert.Equal(gold + 110 + 500, saved.GOLD);
+            Assert.Equal(6, saved.USER_KILLEDMONSTER);
+            Assert.InRange(saved.USER_PLAYTIME, 4, 20);
+        }
+    }
+
+    [Fact]
+    public void OnTheOtherStagesTheBossKillOpensTheirNextMap()
+    {
+        using (Play p = ToGame(4, 0))
+        {
+            Only();
+            p.Run("wait 4.2");
+            Manager.killCount = 5;
+            p.Run("frames 2");
+            KillWithGrenade(Boss());
+            p.Run("frames 2");
+            Assert.Equal(1, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").StageClear[7]);
+        }
+    }
+
+    [Fact]
+    public void DeathStopsTheControlsAndShowsTheResultsWithoutReward()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1");
+            Prime31.PlayGameServices.authenticate();
+            p.Run("wait 4.2");
+            Manager.playerHealth.currentHealth = 5;
+            string log = p.Run("wait 6");
+            Assert.Equal(GAME_STATE.OVER, Manager.state);
+            Assert.False(Manager.fptController.enabled);
+            Assert.NotNull(GameObject.Find("GameOver"));
+            Assert.Null(GameObject.Find("HUD"));
+            Assert.Contains("submitScore(YOUR_LEADERBOARD_ID_MILITARY, 0)", log);
+
+            p.Run("wait 4.1");
+            Assert.NotNull(GameObject.Find("ResultPanel"));
+            Assert.Null(GameObject.Find("RewardGold"));
+            Assert.Equal(0f, Time.timeScale);
+
+            // The result ad doubles the run's gold.
+            Manager.goldCount = 40;
+            p.Run("send GameManager ShowAD", "frames 30");
+            Assert.Equal("80", Text("GoldCount"));
+            Assert.NotNull(GameObject.Find("DoubleGold"));
+
+            p.Run("send GameManager GameOverQuit");
+            Assert.Equal(80, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GOLD);
+        }
+    }
+
+    [Fact]
+    public void EscapePausesAndResumesAndQuitSavesTheRun()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1");
+            p.Run("wait 4.2", "key Escape", "frames 1");
+            Assert.Equal(GAME_STATE.PAUSE, Manager.state);
+            Assert.NotNull(GameObject.Find("PausePanel"));
+            Assert.Equal(0f, Time.timeScale);
+            p.Run("key Escape", "frames 1");
+            Assert.Equal(GAME_STATE.PLAY, Manager.state);
+            Assert.Null(GameObject.Find("PausePanel"));
+            Assert.Equal(1f, Time.timeScale);
+
+            p.Run("press Button_Shoot", "frames 50", "release Button_Shoot", "frames 1");
+            Manager.blocks.Add("m3");
+            p.Run("key Escape", "frames 1");
+            Assert.Contains("scene Loading_tomapselect", p.Run("send GameManager Quit"));
+            DataManagers.GameData saved = PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData");
+            Assert.Equal(1, saved.USER_KILLEDMONSTER);
+            Assert.Equal(10, saved.GOLD);
+            Assert.Equal(1, saved.MAT_Have[3]);
+        }
+    }
+
+    [Fact]
+    public void RestartSavesTheRunAndReloadsTheStage()
+    {
+        using (Play p = ToGame(0, 0))
+        {
+            Only("Zombie_Melee1");
+            p.Run("wait 4.2", "press Button_Shoot", "frames 50", "release Button_Shoot", "frames 1");
+            Assert.Contains("scene Game", p.Run("send GameManager Restart"));
+            Assert.Equal(10, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GOLD);
+            Assert.Equal(0, GameManager.Instance.killCount);
+            Assert.Equal(7, Object.FindObjectsOfType<Monster>().Length);
+        }
+    }
+
+    [Fact]
+    public void TheBeaconAtZeroEndsTheRun()
+    {
+        using (Play p = ToGame(6, 0))
+        {
+            p.Run("frames 2");
+            Assert.Equal("300", Text("BeaconHealth"));
+            p.Run("send Beacon TakeDamage 120");
+            Assert.Equal("180", Text("BeaconHealth"));
+            Assert.NotEqual(GAME_STATE.OVER, Manager.state);
+            p.Run("send Beacon TakeDamage 200");
+            Assert.Equal("-20", Text("BeaconHealth"));
+            Assert.Equal(GAME_STATE.OVER, Manager.state);
+            Assert.NotNull(GameObject.Find("GameOver"));
+        }
+    }
 }
 
