@@ -337,7 +337,7 @@ public class FPTController : MonoBehaviour
     {
         GameManager gm = GameManager.Instance;
         Gun gun = gm.gunHandler.GetCurrentWeapon();
-        if (gun == null || gm.gunHandler.wType == WEAPON_TYPE.MELEE_WEAPON || gm.gunHandler.wType == WEAPON_TYPE.BOMB_WEAPON)
+        if (gun == null)
         {
             return;
         }
@@ -346,6 +346,11 @@ public class FPTController : MonoBehaviour
         {
             gm.firstReload = true;
             gm.third2TutorialDone = true;
+        }
+
+        if (gm.gunHandler.wType == WEAPON_TYPE.MELEE_WEAPON || gm.gunHandler.wType == WEAPON_TYPE.BOMB_WEAPON)
+        {
+            return;
         }
 
         int fill = Mathf.Min(gun.clipCount - gun.bulletCount, gun.allBulletCount);

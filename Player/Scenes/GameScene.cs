@@ -40,9 +40,15 @@ public class GameParts
     public PlayerHealth Health;
     public GunHandler Guns;
 
-    /// <summary>Builds everything but the zombies, with the player named playerName.</summary>
-    public GameParts(string playerName)
+    readonly bool linkButtons;
+
+    /// <summary>
+    /// Builds everything but the zombies, with the player named playerName. Unless linkButtons,
+    /// the control buttons are left to find the player themselves.
+    /// </summary>
+    public GameParts(string playerName, bool linkButtons = true)
     {
+        this.linkButtons = linkButtons;
         Resources.Add("Prefabs/Monster/Object/ZombieBullet", Prefab("ZombieBullet", b =>
         {
             b.tag = "EnemyBullet";
@@ -329,7 +335,7 @@ public class GameParts
     GameObject Button(GameObject parent, string key)
     {
         GameObject go = Sprite(parent, key, key).gameObject;
-        Add<ButtonController>(go, b => { b.buttonkey = key; b.isTouching = true; b.fptController = Controller; });
+        Add<ButtonController>(go, b => { b.buttonkey = key; b.isTouching = true; b.fptController = linkButtons ? Controller : null; });
         return go;
     }
 
@@ -399,6 +405,14 @@ public class GameParts
             });
         }
         return root;
+    }
+
+    /// <summary>A label or mark of the HUD, shown or hidden from the start.</summary>
+    public GameObject Mark(GameObject parent, string name, string text, bool active)
+    {
+        GameObject go = Label(parent ?? UI, name, text).gameObject;
+        go.SetActive(active);
+        return go;
     }
 
     /// <summary>A zombie placed in the scene.</summary>
