@@ -7,7 +7,7 @@ using static Build;
 /// </summary>
 public static class LobbyScenes
 {
-    /// <summary>Characters (Char_Have, Skin) and primary weapons (W1_Have) the screens show.</summary>
+    /// <summary>Characters (Char_Have, Skin), and weapons of each slot (W1_Have..W4_Have).</summary>
     const int Characters = 5;
     static readonly int[] WeaponCounts = { 12, 8, 6, 4 };
 
@@ -47,7 +47,6 @@ public static class LobbyScenes
         Add<Button_toshop>(Sprite(normal, "Button_Shop_Material", "btn_material").gameObject, b => b.ThisType = Button_toshop.TYPE_SHOP.MATERIAL);
         GameObject starter = Sprite(normal, "Button_StarterPack", "btn_starterpack").gameObject;
         Add<Button_toshop>(starter, b => b.ThisType = Button_toshop.TYPE_SHOP.STARTERPACK);
-        Add<Button_to>(Sprite(normal, "Button_Play", "btn_play").gameObject, b => b.NextScene = "MapSelect");
         Add<GPC_RANK>(Sprite(normal, "Button_Rank", "btn_rank").gameObject);
 
         GameObject getGem = Obj("UI_GETGEM", normal);
