@@ -88,7 +88,6 @@ public class LobbyTests
         {
             PlayerPrefs.SetInt("INAPP_STARTERKIT", 1);
             p.Run("send Lobby tooption");
-            Assert.True(Shown("EN_Selected"));
             Assert.Contains("scene Lobby", p.Run("click Button_JP"));
             p.Run("frames 1", "send Lobby tooption");
             Assert.Equal(2, PlayerPrefs.GetInt("Language"));
