@@ -3,7 +3,7 @@ using static Build;
 
 /// <summary>
 /// A loading screen: its bar fills over Time_Next seconds, then it opens the next scene, or the
-/// tutorial when it was never finished.
+/// tutorial when it was never finished. It shows an interstitial, and hides the banner before a game.
 /// </summary>
 public static class LoadingScene
 {
@@ -18,5 +18,10 @@ public static class LoadingScene
             l.TutorialScene = "Tutorial";
             l.persent_bar = Slider(loading, "Bar");
         });
+        // After loading_toLobby, whose Start turns the interstitial on for this screen.
+        GameObject ad = Obj("FullAD");
+        Add<FullAD>(ad, f => f.InterstitalADMOB = "YOUR_ADMOB_INTERSTITIAL_ID");
+        if (next == "Game") Add<Hide_Banner>(ad);
+        else Add<Out_Banner>(ad);
     }
 }

@@ -52,5 +52,8 @@ public static class MainScene
         UISprite fade = Sprite(ui, "Fade", "black");
         fade.color = new Color(0, 0, 0, 0);
         Add<NextScene_Alpha>(fade.gameObject, n => { n.ThisType = NextScene_Alpha.TYPE.FadeIn; n.TransTime = 1f; n.NextScne = "Loading"; });
+
+        GameObject admob = Obj("Admob");
+        Add<Admob_Main>(admob, a => a.BannerAdmob = "YOUR_ADMOB_BANNER_ID");
     }
 }

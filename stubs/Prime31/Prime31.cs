@@ -11,17 +11,21 @@ namespace Prime31
 
     public static class AdMobAndroid
     {
+        static bool bannerCreated;
+
+        static AdMobAndroid() { Engine.Resetting += () => bannerShown = bannerCreated = false; }
+
         public static bool bannerShown { get; private set; }
 
         public static void createBanner(string adUnitId, AdMobAndroidAd type, AdMobAdPlacement placement)
         {
-            bannerShown = true;
+            bannerShown = bannerCreated = true;
             Debug.Log("AdMobAndroid.createBanner(" + adUnitId + ", " + type + ", " + placement + ")");
         }
 
         public static void hideBanner(bool shouldHide)
         {
-            bannerShown = !shouldHide;
+            bannerShown = bannerCreated && !shouldHide;
             Debug.Log("AdMobAndroid.hideBanner(" + shouldHide + ")");
         }
 
