@@ -208,15 +208,15 @@ public class GameParts
         UIPanel hudPanel = Add<UIPanel>(Hud);
         Health.gameUI = hudPanel;
 
-        Manager.topUI = Obj("Top", Hud);
+        Manager.topUI = Obj("TopUI", Hud);
         Manager.scoreUI = Obj("Score", Manager.topUI);
         Manager.scoreLabel = Label(Manager.scoreUI, "ScoreLabel");
-        Manager.healthUI = Obj("Health", Hud);
+        Manager.healthUI = Obj("HealthUI", Hud);
         Health.healthSlider = Slider(Manager.healthUI, "HealthSlider", 1f);
-        Manager.goldUI = Obj("Gold", Hud);
+        Manager.goldUI = Obj("GoldUI", Hud);
         Manager.coinLabel = Label(Manager.goldUI, "CoinLabel", "0");
         Manager.coinSprite = Sprite(Manager.goldUI, "CoinSprite", "coin");
-        Manager.bulletUI = Obj("Bullet", Hud);
+        Manager.bulletUI = Obj("BulletUI", Hud);
         Manager.bulletLabel = Label(Manager.bulletUI, "BulletLabel");
         Manager.bulletSprite = Sprite(Manager.bulletUI, "BulletSprite", "bullet");
         Manager.pauseUI = Obj("PauseButton", Hud);
@@ -302,11 +302,11 @@ public class GameParts
 
     void BuildControls()
     {
-        Manager.fireUI = Obj("Fire", Hud);
-        Manager.jumbUI = Obj("Jump", Hud);
-        Manager.reloadUI = Obj("Reload", Hud);
-        Manager.zoomUI = Obj("Zoom", Hud);
-        Manager.grenadeUI = Obj("Grenade", Hud);
+        Manager.fireUI = Obj("FireUI", Hud);
+        Manager.jumbUI = Obj("JumpUI", Hud);
+        Manager.reloadUI = Obj("ReloadUI", Hud);
+        Manager.zoomUI = Obj("ZoomUI", Hud);
+        Manager.grenadeUI = Obj("GrenadeUI", Hud);
         GameObject shoot = Button(Manager.fireUI, "Button_Shoot");
         Manager.fireButton = Add<Image>(shoot);
         Button(Manager.jumbUI, "Button_Jump");
