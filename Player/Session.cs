@@ -169,6 +169,11 @@ public class Session
             output.WriteLine("player: " + typeName + " has no " + member);
             return;
         }
+        if (value == "BuySuccess")
+        {
+            output.WriteLine("player: BuySuccess is the store's callback, and the store here answers unpaid");
+            return;
+        }
         object v = type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         if (f != null) f.SetValue(c, v);
         else p.SetValue(c, v);

@@ -225,17 +225,14 @@ public class ShopTests
         using (Play p = ToShop(4, gold: 100))
         {
             Assert.Contains("Advertisement.Initialize(", p.Output);
-            // No script of the game calls the static PlayUnityAD; the test does.
-            UnityAdManager.PlayUnityAD();
-            Assert.Contains("video Finished", p.Run("wait 1"));
+            Assert.Contains("video Finished", p.Run("click Button_FreeVideo", "wait 1"));
             Assert.Equal(400, Saved.GOLD);
             Assert.Equal(400, Play.Save.GOLD);
 
             foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
             {
                 Advertisement.NextResult = result;
-                UnityAdManager.PlayUnityAD();
-                Assert.Contains("video " + result, p.Run("wait 1"));
+                Assert.Contains("video " + result, p.Run("click Button_FreeVideo", "wait 1"));
                 Assert.Equal(400, Saved.GOLD);
             }
         }

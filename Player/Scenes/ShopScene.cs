@@ -112,7 +112,8 @@ public static class ShopScene
         Add<Tapjoy_Script>(tapjoy, t => { t.goldformob = goldForm.gameObject; t.UI_GOLDUP = goldUp; });
         Add<Adpopcon_Main>(adpopcon);
         Add<Adpopcon_Test>(adpopcon, a => { a.UI_GOLDUP = goldUp; a.Gold_Form = goldForm.gameObject; });
-        Add<PixeDeadUnityAD.UnityAdManager>(unityAd, u => { u.AD_ID = "YOUR_UNITY_ADS_GAME_ID"; u.rewardGold = 300; });
+        PixeDeadUnityAD.UnityAdManager video = Add<PixeDeadUnityAD.UnityAdManager>(unityAd, u => { u.AD_ID = "YOUR_UNITY_ADS_GAME_ID"; u.rewardGold = 300; });
+        Add<UIButton>(Sprite(starterKit, "Button_FreeVideo", "button").gameObject, b => b.onClick.Add(new EventDelegate(video, "PlayUnityAD")));
     }
 
     /// <summary>An NGUI button that sends functionName(num) to target when clicked.</summary>

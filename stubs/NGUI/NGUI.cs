@@ -35,6 +35,15 @@ public class UIPanel : UIRect { }
 public class UIButton : MonoBehaviour
 {
     public bool isEnabled = true;
+
+    /// <summary>What the inspector wired to the click.</summary>
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    void OnClick()
+    {
+        if (!isEnabled) return;
+        foreach (EventDelegate d in onClick.ToList()) d.Execute();
+    }
 }
 
 public class UISlider : MonoBehaviour
@@ -102,7 +111,19 @@ public class EventDelegate
         this.methodName = methodName;
     }
 
-    public void Execute() { target.SendMessage(methodName, SendMessageOptions.DontRequireReceiver); }
+    /// <summary>Calls the target's method of that name without arguments, an instance or a static one.</summary>
+    public void Execute()
+    {
+        System.Reflection.MethodInfo m = target.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static
+            | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+        if (m == null)
+        {
+            Debug.LogError("EventDelegate: " + target.GetType().Name + " has no " + methodName);
+            return;
+        }
+        try { m.Invoke(m.IsStatic ? null : target, null); }
+        catch (System.Reflection.TargetInvocationException e) { Engine.LogException(e.InnerException ?? e); }
+    }
 }
 
 public class UITweener : MonoBehaviour
