@@ -26,6 +26,19 @@ public static class GameScene
         {
             parts.Defence();
         }
+        Flame();
+    }
+
+    /// <summary>
+    /// A burning barrel's flame ahead: a quad that keeps facing the view (Billboard), drawn after
+    /// the opaque world (SetRenderQueue, queue 3000).
+    /// </summary>
+    static void Flame()
+    {
+        GameObject flame = Obj("BarrelFlame", null, new Vector3(-4, 1, 8));
+        Add<MeshRenderer>(flame, r => r.sharedMaterials = new[] { new Material { name = "fx_fire" } });
+        Add<Billboard>(flame);
+        Add<SetRenderQueue>(flame);
     }
 }
 

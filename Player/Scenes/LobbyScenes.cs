@@ -24,7 +24,9 @@ public static class LobbyScenes
         GameObject lobby = Obj("Lobby", ui);
         GameObject normal = Obj("UI_NORMAL", ui);
         GameObject option = Inactive(Obj("UI_OPTION", ui));
-        GameObject exit = Inactive(Obj("UI_EXIT", ui));
+        // Active at load: its UIScaleAnimation hides it, then scales it up each time it is shown.
+        GameObject exit = Obj("UI_EXIT", ui);
+        Add<UIScaleAnimation>(exit);
         GameObject review = Inactive(Obj("UI_REVIEW", ui));
         Label(exit, "Label_Exit", "Quit the game?");
         Label(review, "Label_Review", "Rate the game?");

@@ -3,7 +3,8 @@ using static Build;
 
 /// <summary>
 /// The first scene: the objects kept for the whole run (DataManagers, bgm, MineManager,
-/// DataBaseScript), the start scripts and a fade to the loading scene.
+/// DataBaseScript, GameCenter), the start scripts (Play Games sign-in among them) and a fade to the
+/// loading scene.
 /// </summary>
 public static class MainScene
 {
@@ -55,5 +56,18 @@ public static class MainScene
 
         GameObject admob = Obj("Admob");
         Add<Admob_Main>(admob, a => a.BannerAdmob = "YOUR_ADMOB_BANNER_ID");
+
+        // Play Games: a silent sign-in at start, unless TestMode.
+        Add<Google_Login>(Obj("Google_Login"));
+        Add<UnityAnalyticsIntegration>(main);
+
+        // Game Center, kept for the whole run: its events, and its test panel of nine buttons,
+        // off until switched on (`set GameCenter GameCenterGUI.enabled true`).
+        GameObject gameCenter = Obj("GameCenter");
+        Add<GameCenterEvents>(gameCenter);
+        Add<GameCenter_Main_>(gameCenter);
+        Add<gameceneter>(gameCenter);
+        Add<GameCenterGUI>(gameCenter, g => g.enabled = false);
+        Add<Main_DontDes>(gameCenter);
     }
 }
