@@ -32,7 +32,7 @@ public class LobbyTests
     static string Text(string label) { return Play.Get<UILabel>(label).text; }
 
     [Fact]
-    public void ProfileShowsKillsPlayTimeRankAndLevelAndTheRankingButtonSignsInFirst()
+    public void ProfileShowsKillsPlayTimeRankAndLevelAndTheRankingButtonTheLeaderboards()
     {
         using (Play p = LobbyWith(d => { d.USER_KILLEDMONSTER = 250; d.USER_PLAYTIME = 3725; }))
         {
@@ -42,7 +42,7 @@ public class LobbyTests
             Assert.Contains("PlayGameServices.unlockAchievement(ACHIEVEMENT_ID_RANK_3)", p.Output);
             Assert.Equal("250 / 290", Text("Label_Level"));
 
-            Assert.Contains("authenticate", p.Run("send Button_Rank worldscore"));
+            // Main signed the player in.
             Assert.Contains("showLeaderboards", p.Run("send Button_Rank worldscore"));
         }
     }

@@ -11,28 +11,22 @@ using Xunit;
 /// </summary>
 public class MiscTests
 {
-    static Play Copy(string prefs) { string f = Path.GetTempFileName(); File.Copy(prefs, f, true); return new Play(f); }
-
     [Fact]
-    public void PlayGamesSignsInSilentlyAtStartAPlayerWhoSignedInBeforeUnlessTestMode()
+    public void PlayGamesSignsInSilentlyAtStartUnlessTestModeAndTheRankingButtonAsksThen()
     {
-        string prefs = Path.GetTempFileName();
-        using (Play first = new Play())
+        using (Play p = new Play())
         {
-            Assert.Contains("attemptSilentAuthentication(): not signed in", first.Run("frames 1"));
-            Prime31.PlayGameServices.authenticate();
-            PlayerPrefs.Save();
-            File.Copy(first.PrefsPath, prefs, true);
-        }
-        using (Play test = Copy(prefs))
-        {
-            Assert.DoesNotContain("attemptSilentAuthentication", test.Run("set Google_Login Google_Login.TestMode true", "frames 1"));
-            Assert.False(Prime31.PlayGameServices.isSignedIn());
-        }
-        using (Play again = new Play(prefs))
-        {
-            Assert.Contains("attemptSilentAuthentication(): signed in", again.Run("frames 1"));
+            Assert.Contains("attemptSilentAuthentication(): signed in", p.Run("frames 1"));
             Assert.True(Prime31.PlayGameServices.isSignedIn());
+        }
+        using (Play p = new Play())
+        {
+            PlayerPrefs.SetInt("Tutorial", 1);
+            Assert.DoesNotContain("attemptSilentAuthentication", p.Run("set Google_Login Google_Login.TestMode true", "frames 1"));
+            Assert.False(Prime31.PlayGameServices.isSignedIn());
+            p.Run("wait 1.2", "wait 3.1");
+            Assert.Contains("authenticate(): signed in", p.Run("send Button_Rank worldscore"));
+            Assert.Contains("showLeaderboards", p.Run("send Button_Rank worldscore"));
         }
     }
 

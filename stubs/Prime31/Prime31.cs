@@ -1,7 +1,5 @@
 // Stand-in for the Prime31 plug-ins (AdMob, Google Play Game Services, Google in-app billing): each
-// call is logged. Play Games signs in when asked; its silent sign-in, as on a device, succeeds only
-// for a player who signed in before (remembered in the prefs file). The store answers unpaid: a
-// purchase grants nothing.
+// call is logged. Play Games signs in when asked. The store answers unpaid: a purchase grants nothing.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,19 +44,15 @@ namespace Prime31
 
         public static bool isSignedIn() { return signedIn; }
 
-        /// <summary>The device's memory that a player signed in before.</summary>
-        const string SignedInBefore = "PlayGameServices.signedInBefore";
-
         public static void attemptSilentAuthentication()
         {
-            signedIn = PlayerPrefs.GetInt(SignedInBefore) == 1;
-            Debug.Log("PlayGameServices.attemptSilentAuthentication(): " + (signedIn ? "signed in" : "not signed in, no player signed in before"));
+            signedIn = true;
+            Debug.Log("PlayGameServices.attemptSilentAuthentication(): signed in");
         }
 
         public static void authenticate()
         {
             signedIn = true;
-            PlayerPrefs.SetInt(SignedInBefore, 1);
             Debug.Log("PlayGameServices.authenticate(): signed in");
         }
 
