@@ -79,7 +79,7 @@ public class GameParts
         GameObject spawner = Obj("BossSpawner");
         Add<BossSpawner>(spawner, b =>
         {
-            b.boss1 = new[] { Boss("Boss1_0", MonsterTYPE.BOSS), Boss("Boss1_1", MonsterTYPE.BOSS), Boss("Boss1_2", MonsterTYPE.BOSS_RANGE) };
+            b.boss1 = new[] { Boss("Boss1_0", MonsterTYPE.BOSS), Boss("Boss1_1", MonsterTYPE.BOSS), Boss("Boss1_2", MonsterTYPE.BOSS) };
             b.boss2 = new[] { Boss("Boss2_0", MonsterTYPE.BOSS) };
             b.boss3 = new[] { Boss("Boss3_0", MonsterTYPE.BOSS) };
             b.boss4 = new[] { Boss("Boss4_0", MonsterTYPE.BOSS_RANGE) };
@@ -364,9 +364,10 @@ public class GameParts
         m.rayPosition = Obj("RayPosition", root, new Vector3(0, 1.5f, 0));
         m.bulletPosition = Obj("BulletPosition", root, new Vector3(0, 1.5f, 0.3f)).transform;
 
-        GameObject body = Obj("Body", root);
+        // The body's hit box sits at the waist, as on a rig: NPCs aim at the collider's object.
+        GameObject body = Obj("Body", root, new Vector3(0, 1, 0));
         body.tag = "Enemy";
-        Add<BoxCollider>(body, c => { c.center = new Vector3(0, 1, 0); c.size = new Vector3(1, 2, 1); });
+        Add<BoxCollider>(body, c => { c.center = Vector3.zero; c.size = new Vector3(1, 2, 1); });
         Add<Rigidbody>(body, r => { r.isKinematic = true; r.useGravity = false; });
         Add<HitMark>(body, h => h.monster = m);
         GameObject head = Obj("Head", root);
