@@ -182,7 +182,6 @@ public class ModesTests
             p.Run("wait 6");
             Assert.True(npc2 == null);
             Assert.Equal("Beacon", zombie.target.name);
-            p.Run("wait 3");
             Assert.True(int.Parse(Text("BeaconHealth")) < 300);
             Assert.Equal(100f, Manager.playerHealth.currentHealth);
         }

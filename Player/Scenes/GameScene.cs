@@ -422,7 +422,7 @@ public class GameParts
         NPC("NPC1", new Vector3(-3, 0, 2));
         NPC("NPC2", new Vector3(3, 0, 2));
         GameObject beacon = Obj("Beacon");
-        beacon.transform.position = new Vector3(0, 0, -3);
+        beacon.transform.position = new Vector3(0, 0, -8);
         beacon.tag = "NPCHitted";
         Add<BoxCollider>(beacon, c => { c.center = new Vector3(0, 1.5f, 0); c.size = new Vector3(2, 3, 2); });
         Add<BeaconManager>(beacon, b => b.startingHealth = 300);

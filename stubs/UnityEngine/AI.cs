@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.AI): a NavMeshAgent walks straight at its destination
-// on the ground plane, facing where it goes, and stops at stoppingDistance.
+// on the ground plane, facing where it goes, and stops once within stoppingDistance (as Unity's, a
+// frame's step may end a little inside it).
 using System.Linq;
 
 namespace UnityEngine.AI
@@ -34,7 +35,7 @@ namespace UnityEngine.AI
             d.y = 0;
             float dist = d.magnitude;
             if (dist <= stoppingDistance || dist < 1E-4f) return;
-            float step = Mathf.Min(speed * dt, dist - stoppingDistance);
+            float step = Mathf.Min(speed * dt, dist);
             Vector3 dir = d / dist;
             transform.position += dir * step;
             transform.rotation = Quaternion.LookRotation(dir);
