@@ -91,7 +91,8 @@ public class GameParts
 
     static MissionManager.Stage_Mission[] Missions()
     {
-        string[] names = { "Hospital", "Military", "Desert", "Warehouse", "Factory", "Survival", "Line of Defence", "Blockade City", "Temple" };
+        // The map select's names, by stage number.
+        string[] names = { "Hospital", "Military", "Desert", "Warehouse", "Blockade City", "Infinity", "Defence", "Factory", "Laboratory" };
         MissionManager.Stage_Mission[] list = new MissionManager.Stage_Mission[names.Length];
         for (int i = 0; i < names.Length; i++)
         {
@@ -291,6 +292,7 @@ public class GameParts
         Manager.doubleGoldSprite = Inactive(Sprite(result, "DoubleGold", "x2").gameObject);
 
         Manager.miniGunUI = Add<UIPanel>(Inactive(Obj("MiniGunPanel", UI)));
+        Label(Manager.miniGunUI.gameObject, "MiniGunLabel", "Minigun unlocked!");
         Manager.tutorialPanel = Add<UIPanel>(Inactive(Obj("TutorialPanel", UI)));
     }
 
