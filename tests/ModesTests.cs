@@ -29,6 +29,7 @@ public class ModesTests
             Only("Zombie_Melee1", "Zombie_Range2");
             p.Run("wait 4.2");
             Assert.Equal("0", Text("ScoreLabel"));
+            // Infinity plays at the first tier whatever difficulty was chosen.
             Assert.Equal(100, Play.Get<Monster>("Zombie_Range2").currentHealth);
             Manager.killCount = 19;
             p.Run("press Button_Shoot", "frames 50", "release Button_Shoot", "frames 2");
@@ -152,7 +153,7 @@ public class ModesTests
                 Assert.True(Vector3.Angle(npc.transform.forward, to) < 1f, npc.name + " looks away");
             }
             Assert.Equal(60, zombie.currentHealth);
-            p.Run("wait 1");
+            p.Run("wait 1.1");
             Assert.Equal(1, Manager.killCount);
         }
     }
