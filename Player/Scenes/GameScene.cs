@@ -98,7 +98,7 @@ public class GameParts
         GameObject spawner = Obj("BossSpawner");
         Add<BossSpawner>(spawner, b =>
         {
-            b.boss1 = new[] { Boss("Boss1_0", MonsterTYPE.BOSS), Boss("Boss1_1", MonsterTYPE.BOSS), Boss("Boss1_2", MonsterTYPE.BOSS_RANGE) };
+            b.boss1 = new[] { Boss("Boss1_0", MonsterTYPE.BOSS), Boss("Boss1_1", MonsterTYPE.BOSS), Boss("Boss1_2", MonsterTYPE.BOSS) };
             b.boss2 = new[] { Boss("Boss2_0", MonsterTYPE.BOSS) };
             b.boss3 = new[] { Boss("Boss3_0", MonsterTYPE.BOSS) };
             b.boss4 = new[] { Boss("Boss4_0", MonsterTYPE.BOSS_RANGE) };
@@ -110,7 +110,8 @@ public class GameParts
 
     static MissionManager.Stage_Mission[] Missions()
     {
-        string[] names = { "Hospital", "Military", "Desert", "Warehouse", "Factory", "Survival", "Line of Defence", "Blockade City", "Temple" };
+        // The map select's names, by stage number.
+        string[] names = { "Hospital", "Military", "Desert", "Warehouse", "Blockade City", "Infinity", "Defence", "Factory", "Laboratory" };
         MissionManager.Stage_Mission[] list = new MissionManager.Stage_Mission[names.Length];
         for (int i = 0; i < names.Length; i++)
         {
@@ -310,6 +311,7 @@ public class GameParts
         Manager.doubleGoldSprite = Inactive(Sprite(result, "DoubleGold", "x2").gameObject);
 
         Manager.miniGunUI = Add<UIPanel>(Inactive(Obj("MiniGunPanel", UI)));
+        Label(Manager.miniGunUI.gameObject, "MiniGunLabel", "Minigun unlocked!");
         Manager.tutorialPanel = Add<UIPanel>(Inactive(Obj("TutorialPanel", UI)));
     }
 
@@ -383,9 +385,10 @@ public class GameParts
         m.rayPosition = Obj("RayPosition", root, new Vector3(0, 1.5f, 0));
         m.bulletPosition = Obj("BulletPosition", root, new Vector3(0, 1.5f, 0.3f)).transform;
 
-        GameObject body = Obj("Body", root);
+        // The body's hit box sits at the waist, as on a rig: NPCs aim at the collider's object.
+        GameObject body = Obj("Body", root, new Vector3(0, 1, 0));
         body.tag = "Enemy";
-        Add<BoxCollider>(body, c => { c.center = new Vector3(0, 1, 0); c.size = new Vector3(1, 2, 1); });
+        Add<BoxCollider>(body, c => { c.center = Vector3.zero; c.size = new Vector3(1, 2, 1); });
         Add<Rigidbody>(body, r => { r.isKinematic = true; r.useGravity = false; });
         Add<HitMark>(body, h => h.monster = m);
         GameObject head = Obj("Head", root);
@@ -448,7 +451,7 @@ public class GameParts
         NPC("NPC1", new Vector3(-3, 0, 2));
         NPC("NPC2", new Vector3(3, 0, 2));
         GameObject beacon = Obj("Beacon");
-        beacon.transform.position = new Vector3(0, 0, -3);
+        beacon.transform.position = new Vector3(0, 0, -8);
         beacon.tag = "NPCHitted";
         Add<BoxCollider>(beacon, c => { c.center = new Vector3(0, 1.5f, 0); c.size = new Vector3(2, 3, 2); });
         Add<BeaconManager>(beacon, b => b.startingHealth = 300);
