@@ -5,10 +5,11 @@ using Xunit;
 /// <summary>The Game scene: the player's controls, weapons, zombies, mission, death and results.</summary>
 public class GameTests
 {
-    /// <summary>Starts the Player and opens the stage with the tutorial done.</summary>
-    public static Play ToGame(int stage, int difficulty)
+    /// <summary>Starts the Player and opens the stage with the tutorial done, random draws from seed.</summary>
+    public static Play ToGame(int stage, int difficulty, int seed = 1)
     {
         Play p = new Play();
+        Random.InitState(seed);
         PlayerPrefs.SetInt("Tutorial", 1);
         PlayerPrefs.SetInt("S_STAGE", stage);
         PlayerPrefs.SetInt("Difficulty", difficulty);

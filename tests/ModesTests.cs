@@ -166,8 +166,7 @@ public class ModesTests
     [Fact]
     public void ZombiesGoForTheNPCsInTurnThenTheBeaconOrForThePlayer()
     {
-        Random.InitState(0);
-        using (Play p = ToGame(6, 0))
+        using (Play p = ToGame(6, 0, 0))
         {
             p.Run("frames 3");
             Assert.Equal(new[] { "NPC1", "Player" }, Monsters().Select(m => m.target.name).Distinct().OrderBy(n => n));
@@ -191,8 +190,7 @@ public class ModesTests
     [Fact]
     public void AnNPCHitByZombieBulletsTakesTheirDamageAndDiesOnce()
     {
-        Random.InitState(0);
-        using (Play p = ToGame(6, 0))
+        using (Play p = ToGame(6, 0, 0))
         {
             p.Run("frames 3");
             Monster ranger = Monsters().First(m => m.monsterType == MonsterTYPE.RANGE && m.target.name == "NPC1");

@@ -19,6 +19,8 @@ public sealed class Play : IDisposable
     public Play(string prefsPath = null)
     {
         PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+        // The same draws every run, so that a test does not pass or fail by chance.
+        UnityEngine.Random.InitState(1);
         Session = new Session(PrefsPath, output);
         Session.Start();
     }
