@@ -19,7 +19,7 @@ public class GameTests
     }
 
     /// <summary>Leaves only the named zombies in the stage.</summary>
-    public static void Only(params string[] names)
+    internal static void Only(params string[] names)
     {
         foreach (Monster m in Object.FindObjectsOfType<Monster>())
             if (!names.Contains(m.name)) Object.Destroy(m.gameObject);

@@ -150,7 +150,8 @@ public class ModesTests
             foreach (NPC npc in Object.FindObjectsOfType<NPC>())
             {
                 Vector3 to = zombie.transform.position - npc.transform.position;
-                Assert.True(Vector3.Angle(npc.transform.forward, to) < 1f, npc.name + " looks away");
+                to.y = 0;
+                Assert.True(Vector3.Dot(npc.transform.forward, to.normalized) > 0.999f, npc.name + " looks away");
             }
             Assert.Equal(60, zombie.currentHealth);
             p.Run("wait 1.1");

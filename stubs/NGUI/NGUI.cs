@@ -145,8 +145,6 @@ public class UITweener : MonoBehaviour
         Apply(animationCurve.Evaluate(0f));
     }
 
-    public void PlayForward() { enabled = true; }
-
     protected virtual void Apply(float value) { }
 
     void Update()

@@ -42,8 +42,6 @@ namespace TouchControlsKit
         static readonly Dictionary<string, float> sensitivities = new Dictionary<string, float>();
 
         public static void SetSensitivity(string controllerName, float value) { sensitivities[controllerName] = value; }
-
-        public static float GetSensitivity(string controllerName) { return sensitivities.TryGetValue(controllerName, out float v) ? v : 1f; }
     }
 }
 

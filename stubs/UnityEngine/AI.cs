@@ -13,13 +13,6 @@ namespace UnityEngine.AI
         Vector3 m_Destination;
         bool m_HasPath;
 
-        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-        public bool hasPath { get { return m_HasPath; } }
-
-        public float remainingDistance
-        {
-            get { Vector3 d = m_Destination - transform.position; d.y = 0; return m_HasPath ? d.magnitude : 0f; }
-        }
 
         public bool SetDestination(Vector3 target)
         {

@@ -94,8 +94,6 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        public float normalizedTime { get; set; }
-        public bool IsName(string name) { return false; }
     }
 
     public class Animator : Behaviour
@@ -105,7 +103,6 @@ namespace UnityEngine
         int firstQuery = -1;
 
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { }
 
         /// <summary>False in the first frame it is asked, then true: the entry transition.</summary>
         public bool IsInTransition(int layerIndex)
@@ -113,8 +110,6 @@ namespace UnityEngine
             if (firstQuery < 0) firstQuery = Time.frameCount;
             return Time.frameCount > firstQuery;
         }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
     }
 
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
@@ -149,8 +144,6 @@ namespace UnityEngine
 
         public bool Play(string name) { lastPlayed = name; return true; }
         public bool Play(string name, PlayMode mode) { lastPlayed = name; return true; }
-        public bool Play() { return true; }
-        public bool IsPlaying(string name) { return lastPlayed == name; }
     }
 
     public class Camera : Behaviour
@@ -158,7 +151,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 1f;
-        public float nearClipPlane = 0.3f;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -205,15 +197,6 @@ namespace UnityEngine
             return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z)); }
-
-        public Ray ViewportPointToRay(Vector3 v)
-        {
-            if (orthographic) return new Ray(ViewportToWorldPoint(new Vector3(v.x, v.y, 0f)), transform.forward);
-            return new Ray(transform.position, ViewportToWorldPoint(new Vector3(v.x, v.y, 1f)) - transform.position);
-        }
-
-        public Ray ScreenPointToRay(Vector3 p) { return ViewportPointToRay(new Vector3(p.x / Screen.width, p.y / Screen.height, 0f)); }
     }
 
     /// <summary>

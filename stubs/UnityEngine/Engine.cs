@@ -53,8 +53,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
-        public static bool HasScene(string name) { return scenes.ContainsKey(name); }
-
         internal static void RequestLoad(string name) { pendingScene = name; }
 
         /// <summary>
@@ -438,11 +436,6 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate)
         {
             invokes.Add(new InvokeEntry { owner = owner, method = method, next = Time.time + delay, rate = rate });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
 
         static void RunInvokes()

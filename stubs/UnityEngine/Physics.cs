@@ -194,7 +194,6 @@ namespace UnityEngine
         public bool sleeping { get; private set; }
 
         public void Sleep() { sleeping = true; velocity = Vector3.zero; }
-        public void WakeUp() { sleeping = false; }
 
         public void AddForce(Vector3 force)
         {

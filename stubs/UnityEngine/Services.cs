@@ -31,8 +31,6 @@ namespace UnityEngine
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return FrameSeconds; } }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static int frameCount { get; private set; }
         internal static float levelLoadTime;
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
@@ -42,7 +40,6 @@ namespace UnityEngine
             frameCount++;
             deltaTime = FrameSeconds * timeScale;
             time += deltaTime;
-            unscaledTime += FrameSeconds;
         }
 
         internal static void Reset()
@@ -50,7 +47,6 @@ namespace UnityEngine
             timeScale = 1f;
             deltaTime = 0f;
             time = 0f;
-            unscaledTime = 0f;
             frameCount = 0;
             levelLoadTime = 0f;
         }
@@ -151,7 +147,6 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
 
         public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetMouseButton(int button) { return false; }
@@ -173,7 +168,6 @@ namespace UnityEngine
     {
         public static int targetFrameRate = -1;
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isPlaying { get { return true; } }
 
         /// <summary>The last address OpenURL was asked to open.</summary>
         public static string LastOpenedURL { get; private set; }
