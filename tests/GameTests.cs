@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>The Game scene: the player's controls, weapons, zombies, mission, death and results.</summary>
 public class GameTests
@@ -25,9 +26,7 @@ public class GameTests
             if (!names.Contains(m.name)) Object.Destroy(m.gameObject);
     }
 
-    public static string Text(string label) { return Play.Get<UILabel>(label).text; }
-
-    static GameManager Manager { get { return GameManager.Instance; } }
+    internal static GameManager Manager { get { return GameManager.Instance; } }
 
     [Fact]
     public void ShootingSpendsBulletsAndKillsTheZombieAhead()
@@ -280,7 +279,9 @@ public class GameTests
 
     static Monster Boss() { return Object.FindObjectsOfType<Monster>().SingleOrDefault(m => m.monsterType == MonsterTYPE.BOSS); }
 
-    static void KillWithGrenade(Monster m) { m.transform.Find("Body").gameObject.SendMessage("OnGrenadeHit", 10000); }
+    internal static void Kill(Monster m) { m.transform.Find("Body").gameObject.SendMessage("OnGrenadeHit", 10000); }
+
+    internal static void Kill(string name) { Kill(Play.Get<Monster>(name)); }
 
     [Fact]
     public void TheKillTargetBringsTheBossWhoseKillClearsTheMission()
@@ -296,10 +297,10 @@ public class GameTests
             Assert.NotNull(Boss());
             Assert.Equal(new[] { "m1", "m15" }, Manager.blocks);
 
-            KillWithGrenade(Boss());
+            Kill(Boss());
             p.Run("frames 2");
             Assert.Equal(GAME_STATE.MISSIONCLEAR, Manager.state);
-            DataManagers.GameData saved = PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData");
+            DataManagers.GameData saved = Saved;
             Assert.True(saved.easy[0]);
             Assert.Equal(1, saved.StageClear[1]);
             Assert.NotNull(GameObject.Find("MissionClear"));
@@ -316,7 +317,7 @@ public class GameTests
 
             int gold = Play.Save.GOLD;
             Assert.Contains("scene Loading_tomapselect", p.Run("send GameManager GameOverQuit"));
-            saved = PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData");
+            saved = Saved;
             Assert.Equal(gold + 110 + 500, saved.GOLD);
             Assert.Equal(6, saved.USER_KILLEDMONSTER);
             Assert.InRange(saved.USER_PLAYTIME, 4, 20);
@@ -332,9 +333,9 @@ public class GameTests
             p.Run("wait 4.2");
             Manager.killCount = 5;
             p.Run("frames 2");
-            KillWithGrenade(Boss());
+            Kill(Boss());
             p.Run("frames 2");
-            Assert.Equal(1, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").StageClear[7]);
+            Assert.Equal(1, Saved.StageClear[7]);
         }
     }
 
@@ -366,7 +367,7 @@ public class GameTests
             Assert.NotNull(GameObject.Find("DoubleGold"));
 
             p.Run("send GameManager GameOverQuit");
-            Assert.Equal(80, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GOLD);
+            Assert.Equal(80, Saved.GOLD);
         }
     }
 
@@ -389,7 +390,7 @@ public class GameTests
             Manager.blocks.Add("m3");
             p.Run("key Escape", "frames 1");
             Assert.Contains("scene Loading_tomapselect", p.Run("send GameManager Quit"));
-            DataManagers.GameData saved = PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData");
+            DataManagers.GameData saved = Saved;
             Assert.Equal(1, saved.USER_KILLEDMONSTER);
             Assert.Equal(10, saved.GOLD);
             Assert.Equal(1, saved.MAT_Have[3]);
@@ -404,7 +405,7 @@ public class GameTests
             Only("Zombie_Melee1");
             p.Run("wait 4.2", "press Button_Shoot", "frames 50", "release Button_Shoot", "frames 1");
             Assert.Contains("scene Game", p.Run("send GameManager Restart"));
-            Assert.Equal(10, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GOLD);
+            Assert.Equal(10, Saved.GOLD);
             Assert.Equal(0, GameManager.Instance.killCount);
             Assert.Equal(7, Object.FindObjectsOfType<Monster>().Length);
         }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>The lobby and the screens it opens: Character, Weapon and Mine.</summary>
 public class LobbyTests
@@ -27,9 +28,6 @@ public class LobbyTests
         return Play.ToLobby(file);
     }
 
-    static bool Shown(string path) { return GameObject.Find(path) != null; }
-
-    static string Text(string label) { return Play.Get<UILabel>(label).text; }
 
     [Fact]
     public void ProfileShowsKillsPlayTimeRankAndLevelAndTheRankingButtonTheLeaderboards()
@@ -193,7 +191,7 @@ public class LobbyTests
             Assert.Equal("3000", Text("Label_Price"));
 
             p.Run("send Character tobuy");
-            Assert.Equal(1000, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GOLD);
+            Assert.Equal(1000, Saved.GOLD);
             Assert.True(Play.Save.Char_Have[1]);
             Assert.Equal("1000", Text("Label_Gold"));
             Assert.True(Shown("BTN_SELECT") && !Shown("BTN_BUY"));
@@ -254,7 +252,7 @@ public class LobbyTests
             p.Run("send Lobby tomine", "frames 1");
             Assert.Equal(Color.red, Play.Get<UILabel>("Label_GetGem").color);
             p.Run("send Mine GetGem");
-            Assert.Equal(16, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GEM);
+            Assert.Equal(16, Saved.GEM);
             Assert.Equal("16", Text("Label_Gem"));
             Assert.Equal(0, PlayerPrefs.GetInt("MineGem"));
             Assert.True(Shown("BTN_START") && !Shown("BTN_GETGEM"));

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static Play;
 
 /// <summary>The map select: the detail panel, difficulty, lock rules, the start and free gold.</summary>
 public class MapSelectTests
@@ -18,9 +19,6 @@ public class MapSelectTests
         return p;
     }
 
-    static bool Shown(string name) { return GameObject.Find(name) != null; }
-
-    static string Text(string label) { return Play.Get<UILabel>(label).text; }
 
     static string SpriteOf(string name) { return Play.Get<UISprite>(name).spriteName; }
 
@@ -61,7 +59,7 @@ public class MapSelectTests
         {
             Play.Save.GOLD = 4321;
             Assert.Contains("scene Lobby", p.Run("click Button_Lobby"));
-            Assert.Equal(4321, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GOLD);
+            Assert.Equal(4321, Saved.GOLD);
         }
     }
 
@@ -242,7 +240,7 @@ public class MapSelectTests
 
             p.Run("click FreeGold", "frames 29");
             Assert.Equal(350, Play.Save.GOLD);
-            Assert.Equal(350, PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData").GOLD);
+            Assert.Equal(350, Saved.GOLD);
             Assert.Equal("350", Text("Label_Gold"));
             Assert.Equal("+300", Text("Label"));
             Assert.False(Shown("FreeGold"));

@@ -2,22 +2,16 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static Play;
 using static GameTests;
 
 /// <summary>The Game scene's other modes (infinity, extreme, defence) and its in-game ads.</summary>
 public class ModesTests
 {
-    static GameManager Manager { get { return GameManager.Instance; } }
-
     static Monster[] Monsters() { return Object.FindObjectsOfType<Monster>(); }
 
     static Monster[] Bosses() { return Monsters().Where(m => m.monsterType == MonsterTYPE.BOSS || m.monsterType == MonsterTYPE.BOSS_RANGE).ToArray(); }
 
-    static void Kill(Monster m) { m.transform.Find("Body").gameObject.SendMessage("OnGrenadeHit", 10000); }
-
-    static void Kill(string name) { Kill(Play.Get<Monster>(name)); }
-
-    static DataManagers.GameData Saved() { return PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData"); }
 
     // ---------------------------------------------------------------- infinity (stage 5)
 
@@ -74,7 +68,7 @@ public class ModesTests
             p.Run("frames 2");
             Assert.Equal(GAME_STATE.PLAY, Manager.state);
             Assert.False(Manager.bossModeOn);
-            Assert.False(Saved().easy[0]);
+            Assert.False(Saved.easy[0]);
             p.Run("wait 3.1");
             Assert.True(Manager.killBoss.activeSelf);
             Assert.False(Manager.bossAlertLabel.activeSelf);
@@ -104,14 +98,14 @@ public class ModesTests
             p.Run("send GameManager StartTimer 1", "wait 1.1");
             Assert.Equal("0:00", Text("ScoreLabel"));
             Assert.Equal(GAME_STATE.MISSIONCLEAR, Manager.state);
-            Assert.True(Saved().easy[6]);
+            Assert.True(Saved.easy[6]);
             p.Run("wait 4.1");
             Assert.Equal("5000", Text("RewardGold"));
             Assert.NotNull(GameObject.Find("MiniGunPanel"));
 
             p.Run("send GameManager CloseMiniGunUI");
             Assert.Null(GameObject.Find("MiniGunPanel"));
-            Assert.True(Saved().W1_Have[10]);
+            Assert.True(Saved.W1_Have[10]);
 
             p.Run("send GameManager Restart", "wait 4.2", "send GameManager StartTimer 1", "wait 5.2");
             Assert.NotNull(GameObject.Find("ResultPanel"));
@@ -132,7 +126,7 @@ public class ModesTests
             Assert.Equal(time, Text("ScoreLabel"));
             p.Run("send GameManager StartTimer 1", "wait 5.2");
             Assert.Equal(reward.ToString(), Text("RewardGold"));
-            DataManagers.GameData saved = Saved();
+            DataManagers.GameData saved = Saved;
             Assert.Equal(new[] { false, level == 1, level == 2 }, new[] { saved.easy[6], saved.normal[6], saved.hard[6] });
             Assert.Equal(level == 3 ? 1 : 0, PlayerPrefs.GetInt("DefenceModeLevel5"));
             Assert.Null(GameObject.Find("MiniGunPanel"));

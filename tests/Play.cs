@@ -58,6 +58,13 @@ public sealed class Play : IDisposable
 
     public static DataManagers.GameData Save { get { return Singleton<DataManagers>.Instance.gameData; } }
 
+    /// <summary>The game data as the save file holds it.</summary>
+    public static DataManagers.GameData Saved { get { return PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData"); } }
+
+    public static string Text(string label) { return Get<UILabel>(label).text; }
+
+    public static bool Shown(string path) { return GameObject.Find(path) != null; }
+
     public void Dispose()
     {
         Engine.Reset();

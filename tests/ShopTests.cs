@@ -3,6 +3,7 @@ using PixeDeadUnityAD;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
+using static Play;
 
 /// <summary>The shop (tabs, gold for gems, material draws, store, offerwalls, video) and the ads.</summary>
 public class ShopTests
@@ -23,14 +24,12 @@ public class ShopTests
         return p;
     }
 
-    static bool Shown(string path) { return GameObject.Find(path) != null; }
 
     static string[] Popups(string prefab)
     {
         return Engine.SceneObjects().Where(g => Engine.PathOf(g) == prefab + "(Clone)/Label").Select(g => g.GetComponent<UILabel>().text).ToArray();
     }
 
-    static DataManagers.GameData Saved { get { return PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData"); } }
 
     static string LastSound(string objectName) { return Play.Get<AudioSource>(objectName).played.Last().name; }
 

@@ -84,7 +84,7 @@ public class StartTests
             string log = second.Run("frames 2");
             Assert.Contains("Data Load", log);
             Assert.DoesNotContain("Data Create", log);
-            DataManagers.GameData saved = PlayerPrefsPro2.GetClass<DataManagers.GameData>("gameData");
+            DataManagers.GameData saved = Play.Saved;
             Assert.Equal(1234, saved.GOLD);
             Assert.Equal(1, saved.StageClear[0]);
             Assert.True(saved.Char_Have[0]);
