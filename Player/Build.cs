@@ -86,6 +86,14 @@ public static class Build
         return root;
     }
 
+    /// <summary>An NGUI button that sends functionName(num) to target when clicked.</summary>
+    public static GameObject Button(GameObject parent, string name, GameObject target, string functionName, int num = 0)
+    {
+        GameObject b = Sprite(parent, name, "button").gameObject;
+        Add<UIButtonMessageInt>(b, m => { m.target = target; m.functionName = functionName; m.num = num; });
+        return b;
+    }
+
     /// <summary>The gold and gem counters shown on most screens.</summary>
     public static Gold_Form GoldForm(GameObject parent)
     {

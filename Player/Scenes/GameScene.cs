@@ -322,12 +322,12 @@ public class GameParts
         Manager.reloadUI = Obj("ReloadUI", Hud);
         Manager.zoomUI = Obj("ZoomUI", Hud);
         Manager.grenadeUI = Obj("GrenadeUI", Hud);
-        GameObject shoot = Button(Manager.fireUI, "Button_Shoot");
+        GameObject shoot = ControlButton(Manager.fireUI, "Button_Shoot");
         Manager.fireButton = Add<Image>(shoot);
-        Button(Manager.jumbUI, "Button_Jump");
-        Button(Manager.reloadUI, "Button_Reload");
-        Button(Manager.zoomUI, "Button_Zoom");
-        Button(Manager.grenadeUI, "Button_Grenade");
+        ControlButton(Manager.jumbUI, "Button_Jump");
+        ControlButton(Manager.reloadUI, "Button_Reload");
+        ControlButton(Manager.zoomUI, "Button_Zoom");
+        ControlButton(Manager.grenadeUI, "Button_Grenade");
 
         GameObject touch = Obj("FPTouchController", UI);
         Add<FPTouchControllerNGUI>(touch, t =>
@@ -347,7 +347,7 @@ public class GameParts
         });
     }
 
-    GameObject Button(GameObject parent, string key)
+    GameObject ControlButton(GameObject parent, string key)
     {
         GameObject go = Sprite(parent, key, key).gameObject;
         Add<ButtonController>(go, b => { b.buttonkey = key; b.isTouching = true; b.fptController = linkButtons ? Controller : null; });

@@ -23,13 +23,6 @@ public static class MapSelectScene
         ("Laboratory", new[] { 25, 26, 27, 28, 29 }),
     };
 
-    static GameObject Button(GameObject parent, string name, GameObject target, string function, int num = 0)
-    {
-        GameObject b = Sprite(parent, name, "button").gameObject;
-        Add<UIButtonMessageInt>(b, m => { m.target = target; m.functionName = function; m.num = num; });
-        return b;
-    }
-
     public static void Build()
     {
         GameObject ui = UIRoot();

@@ -116,14 +116,6 @@ public static class ShopScene
         Add<UIButton>(Sprite(starterKit, "Button_FreeVideo", "button").gameObject, b => b.onClick.Add(new EventDelegate(video, "PlayUnityAD")));
     }
 
-    /// <summary>An NGUI button that sends functionName(num) to target when clicked.</summary>
-    static GameObject Button(GameObject parent, string name, GameObject target, string functionName, int num = 0)
-    {
-        GameObject b = Sprite(parent, name, "button").gameObject;
-        Add<UIButtonMessageInt>(b, m => { m.target = target; m.functionName = functionName; m.num = num; });
-        return b;
-    }
-
     /// <summary>The popup of a drawn material of that grade: ids grade*10-10 (common) to +4.</summary>
     static GameObject MaterialPopup(int grade)
     {
