@@ -90,8 +90,6 @@ public class Session
         }
     }
 
-    static GameObject FindActive(string name) { return GameObject.Find(name); }
-
     static GameObject FindAny(string name)
     {
         return Engine.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && Matches(g, name))
@@ -111,7 +109,7 @@ public class Session
     /// <summary>SendMessage to the active object, as a button does, then one frame.</summary>
     void Send(string objectName, string message, string arg)
     {
-        GameObject go = FindActive(objectName);
+        GameObject go = GameObject.Find(objectName);
         if (go == null)
         {
             output.WriteLine("player: no active object " + objectName);
