@@ -12,7 +12,6 @@ public class ModesTests
 
     static Monster[] Bosses() { return Monsters().Where(m => m.monsterType == MonsterTYPE.BOSS || m.monsterType == MonsterTYPE.BOSS_RANGE).ToArray(); }
 
-
     // ---------------------------------------------------------------- infinity (stage 5)
 
     [Fact]
