@@ -106,11 +106,13 @@ public class MiscTests
     }
 
     [Fact]
-    public void NullMeshesAreLeftOutAndNothingCombinesIntoNoMesh()
+    public void NullMeshesAreLeftOutNothingCombinesIntoNoMeshAndNoMeshPassesTheCap()
     {
         Assert.Empty(MeshCombineUtility.Combine(new[] { new MeshInstance() }));
         IList<Mesh> one = MeshCombineUtility.Combine(new[] { new MeshInstance(), new MeshInstance { mesh = Quad(), transform = Matrix4x4.identity } });
         Assert.Equal(4, one.Single().vertexCount);
+        // Two quads at a cap of one quad: each stands alone, none past the cap and none empty.
+        Assert.Equal(new[] { 4, 4 }, MeshCombineUtility.Combine(new[] { Quad(), Quad() }.Select(q => new MeshInstance { mesh = q, transform = Matrix4x4.identity }).ToList(), 4).Select(m => m.vertexCount));
     }
 
     [Fact]

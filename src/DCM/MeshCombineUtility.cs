@@ -39,16 +39,15 @@ namespace DCM
                 totalTriangle += combines[i].mesh.triangles.Length;
             }
             int continueNo = 0;
-            // Number of output meshes. For example, 150000 vertices at a cap of 65000 gives
-            // ceil(2.31) = 3 meshes of about 50000 each. Empty or all-null input returns an empty
-            // array.
+            // The fewest output meshes, which sizes the lists. For example, 150000 vertices at a
+            // cap of 65000 gives ceil(2.31) = 3. Empty or all-null input returns an empty array.
             int num = Mathf.CeilToInt(totalVertice / maximumVertices);
             if (num <= 0) return new Mesh[0];
             int avgVertice = (int)(totalVertice / num);
 
             List<Mesh> res = new List<Mesh>();
 
-            for (int count = 1; count <= num; count++)
+            while (continueNo < combines.Count)
             {
                 List<Vector3> vertives = new List<Vector3>(avgVertice);
                 List<Vector3> normals = new List<Vector3>(avgVertice);
@@ -57,10 +56,10 @@ namespace DCM
                 List<Vector2> uv1 = new List<Vector2>(avgVertice);
                 List<Color> colors = new List<Color>(avgVertice);
                 List<int> triangles = new List<int>(totalTriangle / num);
-                // Meshes are never split. Each one is added whole while the running count is at
-                // most avgVertice, so a chunk can overshoot by up to one mesh. continueNo carries
-                // over between chunks, so meshes are used once and in list order.
-                for (int vertOffset = 0; continueNo < combines.Count && vertOffset <= avgVertice; continueNo++)
+                // Meshes are never split. Each one is added whole while the chunk stays within
+                // maximumVertices, or alone when it is larger. continueNo carries over between
+                // chunks, so meshes are used once and in list order.
+                for (int vertOffset = 0; continueNo < combines.Count && (vertOffset == 0 || combines[continueNo].mesh == null || vertOffset + combines[continueNo].mesh.vertexCount <= maximumVertices); continueNo++)
                 {
                     if (combines[continueNo].mesh != null)
                     {
