@@ -14,7 +14,8 @@ public class loading_toLobby : MonoBehaviour
     void Start()
 	{
         PlayerPrefs.SetInt("InterstitalADMOB", 1);
-        PlayerPrefs.SetInt("DOUBLEGOLDBYAD", 0);
+        // The screen into a stage keeps the double-gold mark that the map select's video set.
+        if (NextScene != "Game") PlayerPrefs.SetInt("DOUBLEGOLDBYAD", 0);
 
         Time.timeScale = 1f;
         PlayerPrefs.SetInt("bgm", 0);

@@ -189,11 +189,11 @@ public class MapSelectTests
     }
 
     [Fact]
-    public void FirstRunOffersDoubleGoldWhoseVideoSetsTheFlagAndStartsTheMap()
+    public void FirstRunOffersDoubleGoldWhoseVideoStartsTheMapAndDoublesThatRunsGold()
     {
-        using (Play p = ToMapSelect(d => d.StageClear[7] = 1))
+        using (Play p = ToMapSelect())
         {
-            p.Run("click Map_7");
+            p.Run("click Map_0");
             Assert.Contains("log: READY", p.Run("click Button_Go"));
             Assert.Equal("MapSelect", Engine.ActiveScene);
             Assert.True(Shown("UI_DOUBLEGOLD"));
@@ -201,8 +201,17 @@ public class MapSelectTests
             p.Run("click Button_DoubleGold", "frames 28");
             Assert.Equal("MapSelect", Engine.ActiveScene);
             Assert.Contains("scene Loading_togame", p.Run("frames 1"));
-            Assert.Equal(1, PlayerPrefs.GetInt("DOUBLEGOLDBYAD"));
-            Assert.Equal(7, PlayerPrefs.GetInt("S_STAGE"));
+
+            // The loading screen into the stage keeps the mark; the run's result doubles its gold once.
+            p.Run("wait 3.2", "wait 4.2", "press Button_Shoot", "wait 1", "release Button_Shoot");
+            Assert.Equal("10", Text("CoinLabel"));
+            GameManager.Instance.playerHealth.currentHealth = 5;
+            p.Run("wait 10");
+            Assert.Equal("20", Text("GoldCount"));
+            Assert.True(Shown("DoubleGold") && !Shown("ADButton"));
+            p.Run("send GameManager GameOverQuit");
+            Assert.Equal(20, Saved.GOLD);
+            Assert.Equal(0, PlayerPrefs.GetInt("DOUBLEGOLDBYAD"));
         }
     }
 
