@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 /// <summary>
 /// The engine's part: registers the scenes, loads Main, runs the frames and carries out the typed
@@ -78,13 +79,14 @@ public class Session
                 case "lift": Input.LiftFinger(int.Parse(w[1])); break;
                 case "gui": GUI.Click(line.Trim().Substring(4)); break;
                 case "show": Show(); break;
+                case "video": Advertisement.NextResult = Enum.IsDefined(typeof(ShowResult), w[1]) ? Enum.Parse<ShowResult>(w[1]) : throw new FormatException(); break;
                 case "pause": Engine.Pause(true); Frames(1); break;
                 case "resume": Engine.Pause(false); Frames(1); break;
                 case "quit": Ended = true; break;
                 default: output.WriteLine("player: unknown command " + w[0]); break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is OverflowException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is OverflowException || e is InvalidCastException)
         {
             output.WriteLine("player: cannot read \"" + line.Trim() + "\"");
         }
@@ -101,6 +103,7 @@ public class Session
     static object ParseArg(string arg)
     {
         if (arg == null) return null;
+        if (arg == "true" || arg == "false") return arg == "true";
         if (int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) return i;
         if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
         return arg;

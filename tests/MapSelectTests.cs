@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 using static Play;
 
@@ -264,10 +263,8 @@ public class MapSelectTests
         using (Play p = ToMapSelect(d => d.GOLD = 50))
         {
             p.Run("wait 2.1");
-            Advertisement.NextResult = ShowResult.Skipped;
-            Assert.Contains("skipped", p.Run("click FreeGold", "frames 29"));
-            Advertisement.NextResult = ShowResult.Failed;
-            Assert.Contains("error: The ad failed", p.Run("click FreeGold", "frames 29"));
+            Assert.Contains("skipped", p.Run("video Skipped", "click FreeGold", "frames 29"));
+            Assert.Contains("error: The ad failed", p.Run("video Failed", "click FreeGold", "frames 29"));
             Assert.Equal(50, Play.Save.GOLD);
             Assert.Equal("50", Text("Label_Gold"));
             Assert.True(Shown("FreeGold"));

@@ -42,7 +42,7 @@ public class MiscTests
             p.Run("wait 1.2", "set GameCenter GameCenterGUI.enabled true", "frames 1");
             Assert.Equal("Loading", Engine.ActiveScene);
             Assert.Contains("log: IS login False", p.Run("gui IsLogin", "frames 1"));
-            p.Run("gui Authenticate Local User", "frames 1");
+            Assert.Contains("log: AuthenticationChanged_player_authenticated", p.Run("gui Authenticate Local User", "frames 1"));
             Assert.True(GameCenter.IsLogin());
             Assert.Contains("log: IS login True", p.Run("gui IsLogin", "frames 1"));
             string log = p.Run(buttons.SelectMany(b => new[] { "gui " + b, "frames 1" }).ToArray());
@@ -165,20 +165,18 @@ public class MiscTests
             p.Run("send Slot_2 OnDoubleClick");
             Assert.Equal("5000", price.text);
 
-            var cases = new (string slot, UIButtonMessageInt.Trigger trigger, string message, bool arg, string price)[]
+            var cases = new (string slot, string trigger, string message, bool arg, string price)[]
             {
-                ("Slot_3", UIButtonMessageInt.Trigger.OnPress, "OnPress", true, "8000"),
-                ("Slot_4", UIButtonMessageInt.Trigger.OnRelease, "OnPress", false, "12000"),
-                ("Slot_1", UIButtonMessageInt.Trigger.OnMouseOver, "OnHover", true, "3000"),
-                ("Slot_3", UIButtonMessageInt.Trigger.OnMouseOut, "OnSelect", false, "8000"),
+                ("Slot_3", "OnPress", "OnPress", true, "8000"),
+                ("Slot_4", "OnRelease", "OnPress", false, "12000"),
+                ("Slot_1", "OnMouseOver", "OnHover", true, "3000"),
+                ("Slot_3", "OnMouseOut", "OnSelect", false, "8000"),
             };
             foreach (var c in cases)
             {
-                GameObject slot = GameObject.Find(c.slot);
-                slot.GetComponent<UIButtonMessageInt>().trigger = c.trigger;
-                slot.SendMessage(c.message, !c.arg);
+                p.Run("set " + c.slot + " UIButtonMessageInt.trigger " + c.trigger, "send " + c.slot + " " + c.message + " " + (!c.arg).ToString().ToLower());
                 Assert.NotEqual(c.price, price.text);
-                slot.SendMessage(c.message, c.arg);
+                p.Run("send " + c.slot + " " + c.message + " " + c.arg.ToString().ToLower());
                 Assert.Equal(c.price, price.text);
             }
         }

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using Xunit;
 using static Play;
 using static GameTests;
@@ -281,8 +280,7 @@ public class ModesTests
         {
             Only();
             EmptyGun(p);
-            Advertisement.NextResult = ShowResult.Skipped;
-            p.Run("send GameManager ShowADByBulletButton", "frames 30");
+            p.Run("video Skipped", "send GameManager ShowADByBulletButton", "frames 30");
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal("0/0", Text("BulletLabel"));
             Assert.True(Manager.adBulletButton.activeSelf);

@@ -230,8 +230,7 @@ public class ShopTests
 
             foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
             {
-                Advertisement.NextResult = result;
-                Assert.Contains("video " + result, p.Run("click Button_FreeVideo", "wait 1"));
+                Assert.Contains("log: Advertisement video " + result, p.Run("video " + result, "click Button_FreeVideo", "wait 1"));
                 Assert.Equal(400, Saved.GOLD);
             }
         }

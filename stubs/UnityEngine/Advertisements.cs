@@ -1,6 +1,6 @@
 // Stand-in for the Unity ads service (UnityEngine.Advertisements): ready once initialized; a shown
 // video plays for half a second of real time (it runs while the game's time is stopped), then reports
-// its result, Finished unless a test chose another with NextResult.
+// its result, Finished unless the Player's `video` command or a test chose another with NextResult.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -18,7 +18,7 @@ namespace UnityEngine.Advertisements
         static ShowOptions playing;
         static int framesLeft;
 
-        /// <summary>What the next video reports; tests may choose Skipped or Failed.</summary>
+        /// <summary>What the next video reports; the Player (`video`) or a test may choose Skipped or Failed.</summary>
         public static ShowResult NextResult = ShowResult.Finished;
 
         public static bool isInitialized { get; private set; }

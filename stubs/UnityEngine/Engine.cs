@@ -149,6 +149,7 @@ namespace UnityEngine
             Application.Reset();
             Physics.Reset();
             Advertisements.Advertisement.Reset();
+            UnitySendMessage.Register();
             Resetting?.Invoke();
         }
 
