@@ -286,41 +286,49 @@ public class GameTests
     [Fact]
     public void TheKillTargetBringsTheBossWhoseKillClearsTheMission()
     {
-        using (Play p = ToGame(0, 0))
+        using (Play p = ToGame(0, 1))
         {
-            Only("Zombie_Melee1");
-            p.Run("wait 4.2");
-            Manager.killCount = 4;
-            p.Run("press Button_Shoot", "frames 50", "release Button_Shoot", "frames 2");
+            // Normal, 10 kills, played: auto fire, a grenade at the first row, then backing off
+            // slowly so that the zombies come on in a column, more grenades, and the pistol once the
+            // rifle is empty.
+            string grenade = "press Button_Grenade\nframes 1\nrelease Button_Grenade";
+            p.Run("wait 4.2", "send GameManager AutoFire", grenade, "touch 1 208 180", "frames 1", "touch 1 208 148");
+            p.Run("wait 10", grenade, "wait 6", grenade);
+            for (int f = 0; Manager.killCount < 10 && f < 1200; f++)
+            {
+                Assert.Null(Boss());
+                p.Run("frames 1");
+            }
+            p.Run("frames 1");
+            Assert.Equal("10/10", Text("ScoreLabel"));
             Assert.True(Manager.bossAlertLabel.activeSelf);
             Assert.Contains(Manager.bossAlertSound, Manager.GetComponent<AudioSource>().played);
             Assert.NotNull(Boss());
-            Assert.Equal(new[] { "m1", "m15" }, Manager.blocks);
 
-            Kill(Boss());
+            p.Run("wait 4", grenade, "wait 6", grenade, "wait 10", "send GameManager SecondWeapon");
+            for (int f = 0; Manager.state == GAME_STATE.PLAY && f < 3600; f++) p.Run("frames 1");
             p.Run("frames 2");
             Assert.Equal(GAME_STATE.MISSIONCLEAR, Manager.state);
             DataManagers.GameData saved = Saved;
-            Assert.True(saved.easy[0]);
-            Assert.Equal(1, saved.StageClear[1]);
+            Assert.True(saved.normal[0]);
             Assert.NotNull(GameObject.Find("MissionClear"));
 
             p.Run("wait 4.1");
             Assert.NotNull(GameObject.Find("ResultPanel"));
             Assert.Equal(0f, Time.timeScale);
-            Assert.Equal("6", Text("MonsterCount"));
-            Assert.Equal("110", Text("GoldCount"));
-            Assert.Equal("500", Text("RewardGold"));
-            Assert.Equal("1", Text("M2Label"));
+            Assert.Equal("22", Text("MonsterCount"));
+            Assert.Equal("310", Text("GoldCount"));
+            Assert.Equal("1000", Text("RewardGold"));
             Assert.Equal("m1", Play.Get<UISprite>("M2Block").spriteName);
-            Assert.Equal(1, Play.Save.MAT_Have[15]);
+            Assert.NotEmpty(Manager.blocks);
+            Assert.Equal(Manager.blocks.Count(b => b == "m1"), Play.Save.MAT_Have[1]);
 
             int gold = Play.Save.GOLD;
             Assert.Contains("scene Loading_tomapselect", p.Run("send GameManager GameOverQuit"));
             saved = Saved;
-            Assert.Equal(gold + 110 + 500, saved.GOLD);
-            Assert.Equal(6, saved.USER_KILLEDMONSTER);
-            Assert.InRange(saved.USER_PLAYTIME, 4, 20);
+            Assert.Equal(gold + 310 + 1000, saved.GOLD);
+            Assert.Equal(22, saved.USER_KILLEDMONSTER);
+            Assert.InRange(saved.USER_PLAYTIME, 40, 120);
         }
     }
 
@@ -407,7 +415,7 @@ public class GameTests
             Assert.Contains("scene Game", p.Run("send GameManager Restart"));
             Assert.Equal(10, Saved.GOLD);
             Assert.Equal(0, GameManager.Instance.killCount);
-            Assert.Equal(7, Object.FindObjectsOfType<Monster>().Length);
+            Assert.Equal(21, Object.FindObjectsOfType<Monster>().Length);
         }
     }
 

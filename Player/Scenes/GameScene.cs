@@ -15,13 +15,19 @@ public static class GameScene
     public static void Build()
     {
         GameParts parts = new GameParts("Player");
-        parts.Zombie("Zombie_Melee1", MonsterTYPE.MELLE, new Vector3(0, 0, 12));
-        parts.Zombie("Zombie_Melee2", MonsterTYPE.MELLE, new Vector3(-3, 0, 16));
-        parts.Zombie("Zombie_Melee3", MonsterTYPE.MELLE, new Vector3(3, 0, 20));
-        parts.Zombie("Zombie_Range1", MonsterTYPE.RANGE, new Vector3(-8, 0, 18));
-        parts.Zombie("Zombie_Range2", MonsterTYPE.RANGE, new Vector3(8, 0, 22));
-        parts.Zombie("Zombie_Bomb1", MonsterTYPE.MELLE_BOMB, new Vector3(-5, 0, 26));
-        parts.Zombie("Zombie_Bomb2", MonsterTYPE.MELLE_BOMB, new Vector3(5, 0, 30));
+        // The seven kinds three times over (21, enough for the missions and the 20-kill events),
+        // each later row farther back so that they come in turn.
+        for (int row = 0; row < 3; row++)
+        {
+            Vector3 back = new Vector3(0, 0, 20 * row);
+            parts.Zombie("Zombie_Melee" + (3 * row + 1), MonsterTYPE.MELLE, new Vector3(0, 0, 12) + back);
+            parts.Zombie("Zombie_Melee" + (3 * row + 2), MonsterTYPE.MELLE, new Vector3(-3, 0, 16) + back);
+            parts.Zombie("Zombie_Melee" + (3 * row + 3), MonsterTYPE.MELLE, new Vector3(3, 0, 20) + back);
+            parts.Zombie("Zombie_Range" + (2 * row + 1), MonsterTYPE.RANGE, new Vector3(-8, 0, 18) + back);
+            parts.Zombie("Zombie_Range" + (2 * row + 2), MonsterTYPE.RANGE, new Vector3(8, 0, 22) + back);
+            parts.Zombie("Zombie_Bomb" + (2 * row + 1), MonsterTYPE.MELLE_BOMB, new Vector3(-5, 0, 26) + back);
+            parts.Zombie("Zombie_Bomb" + (2 * row + 2), MonsterTYPE.MELLE_BOMB, new Vector3(5, 0, 30) + back);
+        }
         if (PlayerPrefs.GetInt("S_STAGE") == 6)
         {
             parts.Defence();
