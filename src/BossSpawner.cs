@@ -15,9 +15,9 @@ public class BossSpawner : MonoBehaviour
         // Each flag is cleared after one spawn so a boss appears once per alert, not every frame.
         if (GameManager.Instance.bossAlertFlag == true)
         {
-            // The integer overload of Random.Range excludes its maximum, so the last spawn point
-            // is never chosen; with one point the index is 0.
-            int index = Random.Range(0, spawnPositions.Length-1);
+            // The integer overload of Random.Range excludes its maximum, so any spawn point may be
+            // chosen.
+            int index = Random.Range(0, spawnPositions.Length);
 
             // The offset stays inside the marker's scale box, truncated to whole units; a scale x
             // of 5 gives -2 to 1 along x.
@@ -44,7 +44,7 @@ public class BossSpawner : MonoBehaviour
             // check limits defence mode to one boss per spawner lifetime.
             if (check == false)
             {
-                int index = Random.Range(0, spawnPositions.Length - 1);
+                int index = Random.Range(0, spawnPositions.Length);
                 Vector3 spawnPosition = DetectGround(spawnPositions[index].position + new Vector3(Random.Range(-(int)(spawnPositions[index].localScale.x / 2.0f), (int)(spawnPositions[index].localScale.x / 2.0f)), 0, Random.Range((int)(-spawnPositions[index].localScale.z / 2.0f), (int)(spawnPositions[index].localScale.z / 2.0f))));
 
                 switch (GameManager.Instance.stageLevel)

@@ -13,10 +13,10 @@ public class CameraFacingBillboard : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Zeroing x and y keeps only the depth offset, so the sprite turns about its vertical axis
-        // toward the camera and never tilts.
+        // Zeroing x and z keeps only the height offset, so the sprite looks at the camera's point
+        // at its own height: it turns about its vertical axis toward the camera and never tilts.
         Vector3 v = cameraToLookAt.transform.position - transform.position;
-        v.x = v.y = 0.0f;
+        v.x = v.z = 0.0f;
         transform.LookAt(cameraToLookAt.transform.position - v);
     }
 }

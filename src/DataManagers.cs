@@ -107,7 +107,7 @@ public class DataManagers : Singleton<DataManagers> {
 			NUM = 1;
 		}else if(str == "Japanese"){
 			NUM = 2;
-		}else if(str == "Chinese"){
+		}else if(str.StartsWith("Chinese")){
 			NUM = 3;
 		}else if(str == "Thai"){
 			NUM = 4;

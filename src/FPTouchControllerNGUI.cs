@@ -140,13 +140,11 @@ public class FPTouchControllerNGUI : MonoBehaviour {
 	void StartDynamicJoystick(){
 		if(!DynamicJoystick.CustomMotionArea){
 			DynamicJoystick.MotionArea = new Rect(0,0,Screen.width/2-50,Screen.height);
-			// The multiplier is set here only when the default area is used, but
-			// StartStaticJoystick below always overwrites it with 1/StaticJoystick.MaxDistance. So
-			// the dynamic stick's output is scaled by the static MaxDistance while its travel is
-			// clamped by DynamicJoystick.MaxDistance.
-			PositionMultiplier = 1/DynamicJoystick.MaxDistance;
 		}
 		StartStaticJoystick();
+		// Set after StartStaticJoystick, which sets 1/StaticJoystick.MaxDistance: the dynamic
+		// stick's travel is clamped by DynamicJoystick.MaxDistance, so its output is scaled by it.
+		PositionMultiplier = 1/DynamicJoystick.MaxDistance;
 	}
 	
 	void StartAccelerationJoystick(){
@@ -214,8 +212,9 @@ public class FPTouchControllerNGUI : MonoBehaviour {
 			InputMobile();
 		}
 
-		// if no controller input slowlier will be stop (but not immediatly)
-		if(JoystickfinderId == -1){
+		// if no controller input slowlier will be stop (but not immediatly); the tilt joystick has
+		// no finger and keeps the value it read
+		if(JoystickfinderId == -1 && JoystickType != JoystickEnum.Acceleration){
 			JoystickValue = Vector2.Lerp(JoystickValue,Vector2.zero,Time.deltaTime*20);
 		}
 		

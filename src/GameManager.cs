@@ -1570,6 +1570,8 @@ public class GameManager : MonoBehaviour
     {
         if(testMode == false)
         {
+            // Quit is on the pause menu, before the result has timed the run.
+            playTime = (long)Time.timeSinceLevelLoad;
             foreach (string item in blocks)
             {
                 int index;
@@ -1612,11 +1614,17 @@ public class GameManager : MonoBehaviour
 
         if (testMode == false)
         {
-            foreach (string item in blocks)
+            // From the result panel, GameOver has already credited the materials and timed the
+            // run; from the pause menu, neither is done yet.
+            if (!gameOverFlag && !missionClearFlag)
             {
-                int index;
-                int.TryParse(item.Substring(1), out index);
-                Singleton<DataManagers>.Instance.gameData.MAT_Have[index]++;
+                playTime = (long)Time.timeSinceLevelLoad;
+                foreach (string item in blocks)
+                {
+                    int index;
+                    int.TryParse(item.Substring(1), out index);
+                    Singleton<DataManagers>.Instance.gameData.MAT_Have[index]++;
+                }
             }
 
             Singleton<DataManagers>.Instance.gameData.USER_KILLEDMONSTER += killCount;

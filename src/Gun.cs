@@ -171,8 +171,8 @@ public class Gun : MonoBehaviour {
                 clipCount = (int)weaponData_gun.Weapon2_GetData[2];
                 bulletCount = clipCount;
                 allBulletCount = ((int)weaponData_gun.Weapon2_GetData[2]) * clips;
-                gunAccuracy = weaponData_gun.Weapon1_GetData[6];
-                accuracyPoint = weaponData_gun.Weapon1_GetData[7];
+                gunAccuracy = weaponData_gun.Weapon2_GetData[6];
+                accuracyPoint = weaponData_gun.Weapon2_GetData[7];
             }
             else if (wType == WEAPON_TYPE.MELEE_WEAPON) {
                 damagePerShot = (int)weaponData_gun.Weapon3_GetData[0];

@@ -98,7 +98,7 @@ public class Lobby_Script : MonoBehaviour {
         GameObject startWeapon = (GameObject)Instantiate(selectedGun);
         startWeapon.transform.parent = SelectedGun.transform;
         startWeapon.transform.localPosition = new Vector3(0, 0, 0);
-        startWeapon.transform.rotation = new Quaternion(0, 0, 0, 0);
+        startWeapon.transform.rotation = Quaternion.identity;
 
         List<GameObject> Gun_TYPE = new List<GameObject>();
         // Each child of the gun prefab is one weapon model, and its position among the children is
@@ -289,8 +289,8 @@ public class Lobby_Script : MonoBehaviour {
         
         int killedMon = Singleton<DataManagers>.Instance.gameData.USER_KILLEDMONSTER;
         int rank = 0;
-        // Kill thresholds are 100/200/300/500/800/1300. Ranks 2..6 request their achievement on
-        // every lobby start. At 1300 and above, rank 6 is shown with no unlock call.
+        // Kill thresholds are 100/200/300/500/800/1300. Ranks 2..6 request their achievement, and
+        // those of the ranks below, on every lobby start. At 1300 and above, rank 6 is shown.
         if (killedMon < 100)
         {
             rank = 1;
@@ -323,6 +323,13 @@ public class Lobby_Script : MonoBehaviour {
         else
         {
             rank = 6;
+            Prime31.PlayGameServices.unlockAchievement("ACHIEVEMENT_ID_RANK_6", true);
+        }
+        // A player who passed several ranks between two lobby starts gets the lower ones too.
+        string[] passedRanks = { "ACHIEVEMENT_ID_RANK_2", "ACHIEVEMENT_ID_RANK_3", "ACHIEVEMENT_ID_RANK_4", "ACHIEVEMENT_ID_RANK_5" };
+        for (int i = 0; i < rank - 2; i++)
+        {
+            Prime31.PlayGameServices.unlockAchievement(passedRanks[i], true);
         }
         // The sprite name is the rank number itself, for example "4".
         Sprite_Rank.spriteName = string.Empty + rank;

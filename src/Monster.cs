@@ -357,6 +357,8 @@ public class Monster : MonoBehaviour {
 						break;
 
 				}
+				// The health bar's fill is measured against the health the monster starts with.
+				startingHealth = currentHealth;
 
         StartCoroutine(SpawnMonster(anim));
 
@@ -638,7 +640,7 @@ void CheckTarget()
 	{
 		if (isDead)
 		{
-			yield return null;
+			yield break;
 		}
 
 		// firstAttackDelay is waited only on the first attack after entering ATTACK. Any switch
@@ -684,7 +686,7 @@ void CheckTarget()
 							{
 								if (isDead)
 								{
-									yield return null;
+									yield break;
 								}
 
 								bullet = Instantiate(Resources.Load("Prefabs/Monster/Object/ZombieBullet"), bulletPosition.position, transform.rotation) as GameObject;
@@ -699,7 +701,7 @@ void CheckTarget()
 									{
 										if (isDead)
 										{
-											yield return null;
+											yield break;
 										}
 
 										monsterState = MonsterSTATE.MOVE;
@@ -723,14 +725,14 @@ void CheckTarget()
 						{
 							if (isDead)
 							{
-								yield return null;
+								yield break;
 							}
 
 							if (distance > attackRange)
 							{
 							if (isDead)
 							{
-								yield return null;
+								yield break;
 							}
 
 								monsterState = MonsterSTATE.MOVE;
@@ -766,7 +768,7 @@ void CheckTarget()
 										{
 											if (isDead)
 											{
-												yield return null;
+												yield break;
 											}
 											else
 											{
@@ -779,7 +781,7 @@ void CheckTarget()
 										{
 											if (isDead)
 											{
-												yield return null;
+												yield break;
 											}
 											else
 											{
@@ -793,7 +795,7 @@ void CheckTarget()
 									{
 										if (isDead)
 										{
-											yield return null;
+											yield break;
 										}
 										else
 										{
@@ -841,8 +843,7 @@ void CheckTarget()
 		if(dm.type == "body")
 		{
 			currentHealth -= (int)damage;
-			// The fill is measured against startingHealth, so a scaled currentHealth above it
-			// gives a fill above 1 until enough damage is taken.
+			// The fill is measured against startingHealth, the health after difficulty scaling.
 			HealthBar.fillAmount = (float)currentHealth / (float)startingHealth;
 
 			if (currentHealth <= 0)
@@ -1101,10 +1102,10 @@ IEnumerator SetDeath()
 
 			}
 			int dropTheChance = Random.Range(1, 101);
-			// This is a strict comparison against a roll of 1 to 100, so a chance of 100 drops 99
-			// times in 100 and a chance of 1 never drops. Pro and extreme double the chance, so a
-			// chance of 30 becomes 60 and drops when the roll is 1 to 59.
-			if(dropTheChance < chance)
+			// A roll of 1 to 100 at or under the chance drops, so a chance of 100 always drops and
+			// a chance of 1 drops once in 100. Pro and extreme double the chance, so a chance of 30
+			// becomes 60 and drops when the roll is 1 to 60.
+			if(dropTheChance <= chance)
 			{
 				// Random.Range with int arguments excludes the upper bound, so randRange is always
 				// -1 or 0, and the same value offsets both x and z, which places the drop on a
@@ -1136,10 +1137,9 @@ IEnumerator SetDeath()
 					if(itemListLength == 3)
 					{
 						idx1 = 0;
-						// The int Random.Range excludes its maximum, so Range(1,2) always returns
-						// 1 and Range(3,4) always returns 3; each of these picks has a single
-						// possible result.
-						idx2 = UnityEngine.Random.Range(1,2);
+						// The int Random.Range excludes its maximum, so Range(1,3) returns 1 or 2
+						// and Range(3,5) returns 3 or 4; every item of the list can be picked.
+						idx2 = UnityEngine.Random.Range(1,3);
 
 						GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 						GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);
@@ -1147,16 +1147,16 @@ IEnumerator SetDeath()
 
 					else if (itemListLength == 4)
 					{
-						idx1 = UnityEngine.Random.Range(0,1);
-						idx2 = UnityEngine.Random.Range(2,3);
+						idx1 = UnityEngine.Random.Range(0,2);
+						idx2 = UnityEngine.Random.Range(2,4);
 						GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 						GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);
 					}
 
 					else if(itemListLength == 5)
 					{
-						idx1 = UnityEngine.Random.Range(0,2);
-						idx2 = UnityEngine.Random.Range(3,4);
+						idx1 = UnityEngine.Random.Range(0,3);
+						idx2 = UnityEngine.Random.Range(3,5);
 
 						GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 						GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);
@@ -1168,7 +1168,7 @@ IEnumerator SetDeath()
 				if(itemListLength == 3)
 				{
 					idx1 = 0;
-					idx2 = UnityEngine.Random.Range(1,2);
+					idx2 = UnityEngine.Random.Range(1,3);
 
 					GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 					GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);
@@ -1176,16 +1176,16 @@ IEnumerator SetDeath()
 
 				else if (itemListLength == 4)
 				{
-					idx1 = UnityEngine.Random.Range(0,1);
-					idx2 = UnityEngine.Random.Range(2,3);
+					idx1 = UnityEngine.Random.Range(0,2);
+					idx2 = UnityEngine.Random.Range(2,4);
 					GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 					GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);
 				}
 
 				else if(itemListLength == 5)
 				{
-					idx1 = UnityEngine.Random.Range(0,2);
-					idx2 = UnityEngine.Random.Range(3,4);
+					idx1 = UnityEngine.Random.Range(0,3);
+					idx2 = UnityEngine.Random.Range(3,5);
 
 					GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 					GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);
@@ -1207,7 +1207,7 @@ IEnumerator SetDeath()
 
 				else if (itemListLength == 4)
 				{
-					idx1 = UnityEngine.Random.Range(0,1);
+					idx1 = UnityEngine.Random.Range(0,2);
 					idx2 = 2;
 					idx3 = 3;
 					//If Pro or Extreme
@@ -1218,9 +1218,9 @@ IEnumerator SetDeath()
 
 				else if(itemListLength == 5)
 				{
-					idx1 = UnityEngine.Random.Range(0,1);
+					idx1 = UnityEngine.Random.Range(0,2);
 					idx2 = 2;
-					idx3 = UnityEngine.Random.Range(3,4);
+					idx3 = UnityEngine.Random.Range(3,5);
 					//If Pro or Extreme
 					GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 					GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);
@@ -1243,7 +1243,7 @@ IEnumerator SetDeath()
 
 				else if (itemListLength == 4)
 				{
-					idx1 = UnityEngine.Random.Range(0,1);
+					idx1 = UnityEngine.Random.Range(0,2);
 					idx2 = 2;
 					idx3 = 3;
 					GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
@@ -1253,9 +1253,9 @@ IEnumerator SetDeath()
 
 				else if(itemListLength == 5)
 				{
-					idx1 = UnityEngine.Random.Range(0,1);
+					idx1 = UnityEngine.Random.Range(0,2);
 					idx2 = 2;
-					idx3 = UnityEngine.Random.Range(3,4);
+					idx3 = UnityEngine.Random.Range(3,5);
 
 					GameManager.Instance.blocks.Add(itemList[idx1].itemObject.name);
 					GameManager.Instance.blocks.Add(itemList[idx2].itemObject.name);

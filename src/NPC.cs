@@ -49,7 +49,10 @@ public class NPC : MonoBehaviour
 	void Update(){
 		timer += Time.deltaTime;
 		
-		Attack();
+		// A dead NPC neither turns nor fires while its death animation plays.
+		if(!isDead){
+			Attack();
+		}
 	}
 
 	void Attack(){

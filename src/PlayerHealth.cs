@@ -77,7 +77,8 @@ public class PlayerHealth : MonoBehaviour
 
 		hitRoot.transform.localEulerAngles = new Vector3 (0, 0, -angle);
 		
-		UIPlayTween playTween = gameObject.AddComponent<UIPlayTween> ();
+		UIPlayTween playTween = gameObject.GetComponent<UIPlayTween> ();
+		if (playTween == null) playTween = gameObject.AddComponent<UIPlayTween> ();
 		playTween.tweenTarget = hitScreenFlash.gameObject;
 		playTween.resetOnPlay = true;
 		playTween.Play (true);

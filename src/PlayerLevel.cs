@@ -250,8 +250,8 @@ public class PlayerLevel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fills the play-time label and the rank sprite, and unlocks the achievement for the current
-	/// rank band.
+	/// Fills the play-time label and the rank sprite, and unlocks the achievements for the current
+	/// rank band and those below it.
 	/// </summary>
 	void SetUI_Once(){
 		//timer
@@ -300,9 +300,8 @@ public class PlayerLevel : MonoBehaviour {
 		}else if(killCount >= 100 && killCount < 200){
 			rankLevel = 2;
 
-			// Each band unlocks only its own achievement, and the call repeats every time this
-			// screen starts. A player who first opens the screen at 250 kills gets only the
-			// second-band unlock from this code.
+			// Each band unlocks its own achievement here, and the bands below it are unlocked
+			// after this chain; the calls repeat every time this screen starts.
 			Prime31.PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_1", true);
 		}else if(killCount >= 200 && killCount < 300){
 			rankLevel = 3;
@@ -321,8 +320,15 @@ public class PlayerLevel : MonoBehaviour {
 			rankLevel = 6;
 			Prime31.PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_5", true);
 		}else{
-			// At 1300 kills and above the rank stays 6 and no achievement call is made.
+			// At 1300 kills and above the rank stays 6, with the fifth achievement.
 			rankLevel = 6;
+			Prime31.PlayGameServices.unlockAchievement("YOUR_ACHIEVEMENT_ID_5", true);
+		}
+
+		// The bands passed below the current one, for a player who skipped them between two visits.
+		string[] passedBands = { "YOUR_ACHIEVEMENT_ID_1", "YOUR_ACHIEVEMENT_ID_2", "YOUR_ACHIEVEMENT_ID_3", "YOUR_ACHIEVEMENT_ID_4" };
+		for(int i = 0; i < rankLevel - 2; i++){
+			Prime31.PlayGameServices.unlockAchievement(passedBands[i], true);
 		}
 
 		// The sprite name is the bare rank number, so the atlas needs sprites named "1" to "6".

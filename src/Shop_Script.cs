@@ -120,11 +120,8 @@ void SetUI()
 		selectedLabel[i].color = Color.gray;
 		}
 		
-		if(Shop_State!=1)
-		{
 		selectedButton[Shop_State].SetActive(true);
 		selectedLabel[Shop_State].color = Color.white;
-		}
 		}
 
 	}

@@ -197,6 +197,7 @@ public class GameTests
             Assert.Equal(WEAPON_TYPE.SECONDARY_WEAPON, Manager.gunHandler.wType);
             Gun second = Manager.gunHandler.GetCurrentWeapon();
             Assert.Equal((int)data.Weapon2_GetData[0], second.damagePerShot);
+            Assert.Equal(data.Weapon2_GetData[6], second.gunAccuracy);
             Assert.Equal(second.bulletCount + "/" + second.allBulletCount, Text("BulletLabel"));
 
             int changes = Manager.playerAnim.triggers.Count;
@@ -242,6 +243,18 @@ public class GameTests
             Assert.True(Vector3.Distance(ranged.transform.position, Vector3.zero) > 4f);
             // The hurt comes from where the bullet met the player.
             Assert.True(Vector3.Distance(Manager.damagePos, new Vector3(0, 1.25f, 0)) < 1.5f);
+        }
+        using (Play p = ToGame(0, 0))
+        {
+            // A ranged zombie killed while its first shot waits on the delay never fires it.
+            Only("Zombie_Range1");
+            Monster ranged = Play.Get<Monster>("Zombie_Range1");
+            for (int f = 0; ranged.monsterState != MonsterSTATE.ATTACK && f < 1200; f++) p.Run("frames 1");
+            p.Run("frames 2");
+            Kill(ranged);
+            p.Run("wait 1");
+            Assert.Equal(100f, Manager.playerHealth.currentHealth);
+            Assert.Null(GameObject.Find("ZombieBullet(Clone)"));
         }
     }
 
@@ -416,6 +429,16 @@ public class GameTests
             Assert.Equal(10, Saved.GOLD);
             Assert.Equal(0, GameManager.Instance.killCount);
             Assert.Equal(21, Object.FindObjectsOfType<Monster>().Length);
+
+            // From the result panel, the materials that GameOver credited are not credited again.
+            Only("Zombie_Melee1");
+            p.Run("wait 4.2");
+            Manager.blocks.Add("m3");
+            Manager.playerHealth.currentHealth = 5;
+            p.Run("wait 6", "wait 4.1");
+            Assert.NotNull(GameObject.Find("ResultPanel"));
+            p.Run("send GameManager Restart");
+            Assert.Equal(1, Saved.MAT_Have[3]);
         }
     }
 

@@ -38,6 +38,9 @@ public class LobbyTests
             Assert.Equal("01:02:05", Text("Label_PlayTime"));
             Assert.Equal("3", Play.Get<UISprite>("Sprite_Rank").spriteName);
             Assert.Contains("PlayGameServices.unlockAchievement(ACHIEVEMENT_ID_RANK_3)", p.Output);
+            // The band passed on the way, never seen at its own count, is unlocked too.
+            Assert.Contains("PlayGameServices.unlockAchievement(ACHIEVEMENT_ID_RANK_2)", p.Output);
+            Assert.Contains("PlayGameServices.unlockAchievement(YOUR_ACHIEVEMENT_ID_1)", p.Output);
             Assert.Equal("250 / 290", Text("Label_Level"));
 
             // Main signed the player in.
@@ -46,12 +49,16 @@ public class LobbyTests
     }
 
     [Fact]
-    public void PastTheLastThresholdsTheRankStaysSixWithoutUnlockAndTheLevelIsMax()
+    public void PastTheLastThresholdsTheRankStaysSixWithEveryRankUnlockedAndTheLevelIsMax()
     {
         using (Play p = LobbyWith(d => d.USER_KILLEDMONSTER = 3200))
         {
             Assert.Equal("6", Play.Get<UISprite>("Sprite_Rank").spriteName);
-            Assert.DoesNotContain("unlockAchievement", p.Output);
+            for (int rank = 2; rank <= 6; rank++)
+            {
+                Assert.Contains("unlockAchievement(ACHIEVEMENT_ID_RANK_" + rank + ")", p.Output);
+                Assert.Contains("unlockAchievement(YOUR_ACHIEVEMENT_ID_" + (rank - 1) + ")", p.Output);
+            }
             Assert.Equal("Max Level", Text("Label_Level"));
         }
     }

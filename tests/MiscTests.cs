@@ -103,6 +103,21 @@ public class MiscTests
         Assert.Equal(slope.uv2, combined[1].uv2);
         Assert.Equal(slope.colors, combined[1].colors);
         Assert.Equal(new Vector3(2, 3, 4), Matrix4x4.Scale(new Vector3(2, 3, 4)).GetScale());
+        Near(new Vector3(2, 3, 4), Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0, 0, 90), new Vector3(2, 3, 4)).GetScale());
+
+        // Tangents lie in the surface and follow the stretch itself, not its inverse transpose.
+        Mesh diagonal = Quad();
+        diagonal.tangents = Enumerable.Repeat(new Vector4(1, 1, 0, 1), 4).ToArray();
+        Vector4 t = MeshCombineUtility.Combine(new[] { new MeshInstance { mesh = diagonal, transform = Matrix4x4.Scale(new Vector3(2, 1, 1)) } })[0].tangents[0];
+        Near(new Vector3(2, 1, 0).normalized, new Vector3(t.x, t.y, t.z));
+
+        // A mesh without uv gets zero uv in line with its vertices, and tangents across its normal.
+        Mesh plain = new Mesh();
+        plain.vertices = slope.vertices;
+        plain.triangles = slope.triangles;
+        Mesh mixed = MeshCombineUtility.Combine(new[] { plain, Quad() }.Select(m => new MeshInstance { mesh = m, transform = Matrix4x4.identity }).ToList())[0];
+        Assert.Equal(new[] { Vector2.zero, Vector2.zero, Vector2.zero }.Concat(Quad().uv), mixed.uv);
+        Assert.Equal(0f, Vector3.Dot(mixed.normals[0], new Vector3(mixed.tangents[0].x, mixed.tangents[0].y, mixed.tangents[0].z)), 4);
     }
 
     [Fact]
@@ -205,6 +220,12 @@ public class MiscTests
             FPTouchControllerNGUI.SetJoystickType(FPTouchControllerNGUI.JoystickEnum.Dynamic);
             p.Run("touch 1 400 500", "frames 1", "touch 1 400 473", "frames 1");
             Assert.Equal(-0.25f, value.JoystickValue.y, 2);
+            p.Run("lift 1", "frames 30");
+            // A shorter dynamic reach than the static one still gives 1 at full deflection.
+            FPTouchControllerNGUI.instance.DynamicJoystick.MaxDistance = 0.15f;
+            FPTouchControllerNGUI.SetJoystickType(FPTouchControllerNGUI.JoystickEnum.Dynamic);
+            p.Run("touch 1 400 500", "frames 1", "touch 1 400 400", "frames 1");
+            Assert.Equal(-1f, value.JoystickValue.y, 2);
             p.Run("lift 1", "frames 1");
 
             // Joystick rotation: half the deflection, times the sensitivity.
@@ -213,15 +234,26 @@ public class MiscTests
             Assert.Equal(-0.25f, value.RotationValue.x, 2);
             p.Run("lift 2", "frames 1");
             Assert.Equal(Vector2.zero, value.RotationValue);
+
+            // Acceleration: the tilt as it is read, frame after frame.
+            FPTouchControllerNGUI.SetJoystickType(FPTouchControllerNGUI.JoystickEnum.Acceleration);
+            Input.acceleration = new Vector3(0.3f, -0.6f, 0);
+            p.Run("frames 3");
+            Assert.Equal(new Vector2(0.3f, -0.6f), value.JoystickValue);
         }
     }
 
     [Fact]
-    public void TheFlameFacesTheViewUprightAndIsDrawnAfterTheOpaqueWorld()
+    public void TheFlameFacesTheViewUprightAndIsDrawnAfterTheOpaqueWorldAndAHealthBarTurnsUprightToTheCamera()
     {
         using (Play p = GameTests.ToGame(0, 0))
         {
-            GameTests.Only();
+            GameTests.Only("Zombie_Range1");
+            p.Run("frames 2");
+            Transform bar = GameObject.Find("Zombie_Range1/EnemyCanvas").transform;
+            Vector3 toCamera = GameObject.Find("FPSCamera").transform.position - bar.position;
+            toCamera.y = 0;
+            Near(toCamera.normalized, bar.forward);
             p.Run("wait 4.2", "touch 2 900 300", "frames 1", "touch 2 1100 200", "frames 1", "lift 2", "frames 1");
             Vector3 view = Camera.main.transform.forward;
             Assert.True(view.y < -0.01f && view.x > 0.1f);

@@ -132,7 +132,7 @@ public class ModesTests
     }
 
     [Fact]
-    public void NPCsTurnToAZombieAndShootIt()
+    public void NPCsTurnToAZombieAndShootItUntilTheyDie()
     {
         using (Play p = ToGame(6, 0))
         {
@@ -148,6 +148,15 @@ public class ModesTests
             Assert.Equal(60, zombie.currentHealth);
             p.Run("wait 1.1");
             Assert.Equal(1, Manager.killCount);
+        }
+        using (Play p = ToGame(6, 0))
+        {
+            // Dying NPCs neither turn nor fire during their two seconds of death.
+            Only("Zombie_Range2");
+            p.Run("frames 1");
+            foreach (NPC npc in Object.FindObjectsOfType<NPC>()) npc.TakeDamage(npc.NPCHealth);
+            p.Run("wait 1.5");
+            Assert.Equal(100, Play.Get<Monster>("Zombie_Range2").currentHealth);
         }
     }
 

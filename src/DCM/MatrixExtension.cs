@@ -4,15 +4,15 @@ namespace DCM
     public static class MatrixExtension
     {
         /// <summary>
-        /// Length of each row of the upper 3x3. With no rotation and scale (2,3,4), the rows are
-        /// (2,0,0), (0,3,0) and (0,0,4), giving (2,3,4).
+        /// Length of each column of the upper 3x3, the scaled axes, whatever the rotation. With
+        /// scale (2,3,4), the columns are (2,0,0), (0,3,0) and (0,0,4), giving (2,3,4).
         /// </summary>
         public static Vector3 GetScale(this Matrix4x4 mat)
         {
             return new Vector3(
-                Vector3.Magnitude(new Vector3(mat.m00, mat.m01, mat.m02)), // X
-                Vector3.Magnitude(new Vector3(mat.m10, mat.m11, mat.m12)), // Y
-                Vector3.Magnitude(new Vector3(mat.m20, mat.m21, mat.m22))  // Z
+                Vector3.Magnitude(new Vector3(mat.m00, mat.m10, mat.m20)), // X
+                Vector3.Magnitude(new Vector3(mat.m01, mat.m11, mat.m21)), // Y
+                Vector3.Magnitude(new Vector3(mat.m02, mat.m12, mat.m22))  // Z
             );
         }
         /// <summary>

@@ -65,8 +65,9 @@ namespace DCM
                     {
                         Matrix4x4 v = combines[continueNo].transform;
                         Copy(combines[continueNo].mesh.vertices, vertives, combines[continueNo].transform);
-                        // Normals and tangents use the inverse transpose so they stay
-                        // perpendicular to surfaces under non-uniform scale.
+                        // Normals use the inverse transpose so they stay perpendicular to
+                        // surfaces under non-uniform scale; tangents lie in the surface and take
+                        // the transform itself.
                         v = v.inverse.transpose;
                         // Missing normals or tangents are generated on the source mesh itself,
                         // which modifies that mesh.
@@ -79,8 +80,19 @@ namespace DCM
                         {
                             CalculateTangents(combines[continueNo].mesh);
                         }
-                        CopyTangents(combines[continueNo].mesh.tangents, tangents, v);
-                        Copy(combines[continueNo].mesh.uv, uv);
+                        CopyTangents(combines[continueNo].mesh.tangents, tangents, combines[continueNo].transform);
+                        if (combines[continueNo].mesh.uv.Length == combines[continueNo].mesh.vertexCount)
+                        {
+                            Copy(combines[continueNo].mesh.uv, uv);
+                        }
+                        else
+                        {
+                            Vector2 z2 = Vector2.zero;
+                            for (int i = 0; i < combines[continueNo].mesh.vertexCount; i++)
+                            {
+                                uv.Add(z2);
+                            }
+                        }
                         if (combines[continueNo].mesh.uv2.Length == combines[continueNo].mesh.vertexCount)
                         {
                             Copy(combines[continueNo].mesh.uv1, uv1);
@@ -193,8 +205,9 @@ namespace DCM
         }
         /// <summary>
         /// Builds a tangent for each triangle from its UV gradients, sums them per vertex, then
-        /// makes each sum perpendicular to the normal. Needs uv and normals with one entry per
-        /// vertex.
+        /// makes each sum perpendicular to the normal. Needs normals with one entry per vertex; a
+        /// mesh without uv has no gradients, so each tangent is just a direction perpendicular to
+        /// its normal.
         /// </summary>
         private static void CalculateTangents(Mesh mesh)
         {
@@ -203,7 +216,7 @@ namespace DCM
             Vector3[] normalArray = mesh.normals;
             Vector2[] uvArray = mesh.uv;
             int[] triangleArray = mesh.triangles;
-            int triangleNum = triangleArray.Length / 3;
+            int triangleNum = uvArray.Length == vertexCount ? triangleArray.Length / 3 : 0;
             Vector4[] tangentArray = new Vector4[vertexCount];
             Vector3[] tan1 = new Vector3[vertexCount];
             Vector3[] tan2 = new Vector3[vertexCount];
